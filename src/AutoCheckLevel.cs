@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Has no members, so attaching it to an object adds no behaviour.
+/// </summary>
+public class AutoCheckLevel : MonoBehaviour
+{
+    
+}   

@@ -1,0 +1,5 @@
+public class RewardItemContext : DialogContext
+{
+    public Skin_Type type;
+    public string asset_name;
+}

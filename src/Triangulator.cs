@@ -1,0 +1,134 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Ear-clipping triangulation of a simple polygon. It returns indices into the given points, three
+/// per triangle.
+/// </summary>
+public class Triangulator {
+    private readonly List<Vector2> m_points = new List<Vector2>();
+
+    public Triangulator(Vector2[] points) {
+        m_points = new List<Vector2>(points);
+    }
+
+    public int[] Triangulate() {
+        List<int> indices = new List<int>();
+
+        int n = m_points.Count;
+        // With fewer than three points there is nothing to fill, so the result is empty.
+        if (n < 3)
+            return indices.ToArray();
+
+        int[] V = new int[n];
+        // The working list is ordered counterclockwise, because Snip only accepts corners turning
+        // that way.
+        if (Area() > 0) {
+            for (int v = 0; v < n; v++)
+                V[v] = v;
+        }
+        else {
+            for (int v = 0; v < n; v++)
+                V[v] = (n - 1) - v;
+        }
+
+        int nv = n;
+        // Each full pass without a cut uses up count. Degenerate or self-crossing input returns
+        // the triangles found so far instead of looping forever.
+        int count = 2 * nv;
+        for (int m = 0, v = nv - 1; nv > 2;) {
+            if (count-- <= 0)
+                return indices.ToArray();
+
+            int u = v;
+            if (nv <= u)
+                u = 0;
+            v = u + 1;
+            if (nv <= v)
+                v = 0;
+            int w = v + 1;
+            if (nv <= w)
+                w = 0;
+
+            if (Snip(u, v, w, nv, V)) {
+                int a, b, c, s, t;
+                a = V[u];
+                b = V[v];
+                c = V[w];
+                indices.Add(a);
+                indices.Add(b);
+                indices.Add(c);
+                m++;
+                // Removes the clipped middle vertex from the working list.
+                for (s = v, t = v + 1; t < nv; s++, t++)
+                    V[s] = V[t];
+                nv--;
+                count = 2 * nv;
+            }
+        }
+
+        // Reversing the whole list also reverses each triangle's vertex order, flipping the
+        // winding to clockwise.
+        indices.Reverse();
+        return indices.ToArray();
+    }
+
+    private float Area() {
+        int n = m_points.Count;
+        float A = 0.0f;
+        for (int p = n - 1, q = 0; q < n; p = q++) {
+            Vector2 pval = m_points[p];
+            Vector2 qval = m_points[q];
+            A += pval.x * qval.y - qval.x * pval.y;
+        }
+
+        // Shoelace formula: positive for counterclockwise. For example, (0,0),(1,0),(1,1),(0,1)
+        // gives 1.
+        return (A * 0.5f);
+    }
+
+    private bool Snip(int u, int v, int w, int n, int[] V) {
+        Vector2 A = m_points[V[u]];
+        Vector2 B = m_points[V[v]];
+        Vector2 C = m_points[V[w]];
+
+        // Reflex corners and collinear corners are rejected.
+        if (Mathf.Epsilon > (((B.x - A.x) * (C.y - A.y)) - ((B.y - A.y) * (C.x - A.x))))
+            return false;
+
+        for (int p = 0; p < n; p++) {
+            if ((p == u) || (p == v) || (p == w))
+                continue;
+            Vector2 P = m_points[V[p]];
+            if (InsideTriangle(A, B, C, P))
+                return false;
+        }
+
+        return true;
+    }
+
+    private bool InsideTriangle(Vector2 A, Vector2 B, Vector2 C, Vector2 P) {
+        float ax, ay, bx, by, cx, cy, apx, apy, bpx, bpy, cpx, cpy;
+        float cCROSSap, bCROSScp, aCROSSbp;
+
+        ax = C.x - B.x;
+        ay = C.y - B.y;
+        bx = A.x - C.x;
+        by = A.y - C.y;
+        cx = B.x - A.x;
+        cy = B.y - A.y;
+        apx = P.x - A.x;
+        apy = P.y - A.y;
+        bpx = P.x - B.x;
+        bpy = P.y - B.y;
+        cpx = P.x - C.x;
+        cpy = P.y - C.y;
+
+        cCROSSap = ax * bpy - ay * bpx;
+        bCROSScp = cx * apy - cy * apx;
+        aCROSSbp = bx * cpy - by * cpx;
+
+        // Points on an edge count as inside, so a vertex touching the candidate ear blocks it.
+        return ((aCROSSbp >= 0.0f) && (bCROSScp >= 0.0f) && (cCROSSap >= 0.0f));
+    }
+}
