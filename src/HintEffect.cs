@@ -34,3 +34,29 @@ public class HintEffectDialog : BaseDialog
         _hintEffect.Init(this, ctx.waitTime);
     }
 }
+
+/// <summary>
+/// The finger effect: the hand taps once, then waitTime seconds after the tap the dialog hides
+/// and the effect goes with it.
+/// </summary>
+public class HintEffect : MonoBehaviour
+{
+    [SerializeField]
+    private Transform _hand;
+
+    public void Init(HintEffectDialog dialog, float waitTime)
+    {
+        StartCoroutine(Play(dialog, waitTime));
+    }
+
+    private System.Collections.IEnumerator Play(HintEffectDialog dialog, float waitTime)
+    {
+        // One tap: the hand presses down for 0.2 s and comes back up.
+        _hand.localScale = Vector3.one * 0.8f;
+        yield return new WaitForSeconds(0.2f);
+        _hand.localScale = Vector3.one;
+        yield return new WaitForSeconds(waitTime);
+        dialog.Hide();
+        Destroy(gameObject);
+    }
+}

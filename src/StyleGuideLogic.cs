@@ -1,5 +1,5 @@
 using UnityEngine;
-using Reg;
+using static Reg;
 using UnityEngine.SceneManagement;
 
 public class StyleGuideLogic : MonoBehaviour

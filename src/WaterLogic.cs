@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using Reg;
+using static Reg;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Reg;
+using static Reg;
 
 /// <summary>
 /// Runs in edit mode too, so Init and the listener registration also happen in the editor.

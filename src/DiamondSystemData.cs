@@ -1,0 +1,7 @@
+/// <summary>
+/// The player's gems.
+/// </summary>
+public class DiamondSystemData
+{
+    public double DiamondNum;
+}
