@@ -142,7 +142,7 @@ public class EraserTexure : MonoBehaviour,IPointerDownHandler,IPointerUpHandler
         {
             for (int j = (int)area.yMin; j < (int)area.yMax; j++)
             {
-                if (i >= 0 && i <= texRender.width && j >= 0 && j <= texRender.height)
+                if (i >= 0 && i < texRender.width && j >= 0 && j < texRender.height)
                 {
                     // Only pixels inside the circle are erased, which gives a round brush.
                     if (Vector2.Distance(point, new Vector2(i, j)) <= radius)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Game events without data: listeners are added per kind and all called when that kind is
@@ -8,6 +9,12 @@ using System.Collections.Generic;
 public class EventManager : Singleton<EventManager>
 {
     private Dictionary<EventsType, Action> _events = new Dictionary<EventsType, Action>();
+
+    public EventManager()
+    {
+        // Every scene load passes the engine's sceneLoaded: each one is a scene entry.
+        SceneManager.sceneLoaded += (scene, mode) => InvokingEvent(EventsType.SCENE_ENTER);
+    }
 
     public void AddListenEvent(EventsType type, Action action)
     {

@@ -172,6 +172,8 @@ public abstract class SkinItemBase : MonoBase
                     // runs once.
                     StopCoroutine(countdown);
                 }
+                // On the first step countdown is not yet set, so it must end here too.
+                yield break;
             }
 
             yield return _waitForSeconds;

@@ -49,6 +49,7 @@ namespace UnityEngine
             destroys.Clear();
             fixedTimeLeft = 0f;
             Time.Reset();
+            Screen.SetResolution(1080, 1920, false);
             Input.Reset();
             Resources.Reset();
             PlayerPrefs.DeleteAll();
@@ -57,8 +58,12 @@ namespace UnityEngine
             Physics2D.Reset();
         }
 
+        /// <summary>True while a frame runs: a scene load asked for then waits for the frame's end.</summary>
+        internal static bool InFrame { get; private set; }
+
         private static void RunFrame()
         {
+            InFrame = true;
             Time.Advance(FrameTime);
             SendStart();
             fixedTimeLeft += Time.deltaTime;
@@ -79,6 +84,8 @@ namespace UnityEngine
             SendToAll("LateUpdate");
             SendToAll("OnGUI");
             RunDestroys(false);
+            InFrame = false;
+            SceneManagement.SceneManager.LoadPending();
             Input.EndFrame();
         }
 

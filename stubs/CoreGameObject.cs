@@ -11,6 +11,7 @@ namespace UnityEngine
         [NonSerialized] internal readonly List<Component> components = new List<Component>();
         [NonSerialized] internal bool keepOnLoad;
         [NonSerialized] internal bool isTemplate;
+        [NonSerialized] internal bool activating;
         internal bool selfActive = true;
 
         public string tag = "Untagged";
@@ -84,6 +85,8 @@ namespace UnityEngine
         /// <summary>Sends Awake, OnEnable and OnDisable down the tree as its activity changed.</summary>
         internal void UpdateActivation()
         {
+            bool outer = activating;
+            activating = true;
             foreach (Component c in components.ToList())
             {
                 (c as MonoBehaviour)?.SyncState();
@@ -92,6 +95,7 @@ namespace UnityEngine
             {
                 child.gameObject.UpdateActivation();
             }
+            activating = outer;
         }
 
         public bool CompareTag(string tag)

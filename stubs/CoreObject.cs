@@ -99,15 +99,27 @@ namespace UnityEngine
             {
                 return;
             }
+            if (obj is GameObject go && go.activating)
+            {
+                // As in the engine: an object is not destroyed from its own Awake/OnEnable/OnDisable
+                // while it is being activated or deactivated.
+                Debug.LogError("Cannot destroy GameObject while it is being activated or deactivated.");
+                return;
+            }
             Engine.DestroyNow(obj);
         }
 
+        /// <summary>Keeps a root object across scene loads; on a child it only warns, as in the engine.</summary>
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go != null)
+            if (go != null && go.transform.parent != null)
             {
-                go.transform.root.gameObject.keepOnLoad = true;
+                Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
+            }
+            else if (go != null)
+            {
+                go.keepOnLoad = true;
             }
         }
 
@@ -175,6 +187,13 @@ namespace UnityEngine
         }
     }
 
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string message) : base(message)
+        {
+        }
+    }
+
     public class ScriptableObject : Object
     {
         public static T CreateInstance<T>() where T : ScriptableObject, new()
@@ -192,14 +211,15 @@ namespace UnityEngine
             get { return destroyed || owner == null || owner.destroyed; }
         }
 
+        /// <summary>Throws once the component is destroyed, as in the engine.</summary>
         public GameObject gameObject
         {
-            get { return owner; }
+            get { return IsDestroyed ? throw new MissingReferenceException(GetType().Name + " has been destroyed.") : owner; }
         }
 
         public Transform transform
         {
-            get { return owner.transform; }
+            get { return gameObject.transform; }
         }
 
         public override string name

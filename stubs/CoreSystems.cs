@@ -277,14 +277,33 @@ namespace UnityEngine.SceneManagement
             return active;
         }
 
-        /// <summary>Destroys every object not kept by DontDestroyOnLoad and makes that scene active.</summary>
+        private static string pending;
+
+        /// <summary>
+        /// Destroys every object not kept by DontDestroyOnLoad and makes that scene active: at once
+        /// for the host, at the end of the frame when a script asks during one.
+        /// </summary>
         public static void LoadScene(string sceneName)
         {
+            pending = sceneName;
+            if (!Engine.InFrame)
+            {
+                LoadPending();
+            }
+        }
+
+        internal static void LoadPending()
+        {
+            if (pending == null)
+            {
+                return;
+            }
             foreach (GameObject go in Engine.Objects.Where(o => o.transform.parent == null && !o.keepOnLoad).ToList())
             {
                 Engine.DestroyNow(go);
             }
-            active = new Scene { name = sceneName };
+            active = new Scene { name = pending };
+            pending = null;
             sceneLoaded?.Invoke(active, LoadSceneMode.Single);
         }
 
@@ -292,6 +311,7 @@ namespace UnityEngine.SceneManagement
 
         internal static void Reset()
         {
+            pending = null;
             active = new Scene { name = "SampleScene" };
         }
     }

@@ -108,6 +108,7 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         [NonSerialized] private bool playing;
+        [NonSerialized] internal float time;
 
         public bool isPlaying
         {
@@ -137,6 +138,7 @@ namespace UnityEngine
             foreach (ParticleSystem system in Systems(withChildren))
             {
                 system.playing = false;
+                system.time = (restart ? 0f : system.time) + t;
             }
         }
 

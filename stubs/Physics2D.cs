@@ -194,7 +194,8 @@ namespace UnityEngine
             }
             if (type == RigidbodyType2D.Dynamic)
             {
-                linearVelocity += (Physics2D.gravity * gravityScale + force / mass) * dt;
+                // The engine keeps a mass of at least 0.0001 (an auto mass with no collider yet).
+                linearVelocity += (Physics2D.gravity * gravityScale + force / Mathf.Max(mass, 0.0001f)) * dt;
                 float inertia = torque != 0f ? Inertia() : 0f;
                 if (inertia > 0f)
                 {

@@ -398,6 +398,7 @@ namespace UnityEngine.UI
 
         /// <summary>
         /// Setting a new value raises onValueChanged; turned on, it turns the others in its group off first.
+        /// The group's only toggle on cannot be turned off (a group does not allow switching off).
         /// </summary>
         public bool isOn
         {
@@ -409,8 +410,9 @@ namespace UnityEngine.UI
                     return;
                 }
                 m_IsOn = value;
-                if (m_IsOn && m_Group != null && IsActive())
+                if (m_Group != null && IsActive() && (m_IsOn || !m_Group.AnyTogglesOn()))
                 {
+                    m_IsOn = true;
                     m_Group.NotifyToggleOn(this);
                 }
                 onValueChanged.Invoke(m_IsOn);
@@ -474,6 +476,11 @@ namespace UnityEngine.UI
         internal void Unregister(Toggle toggle)
         {
             toggles.Remove(toggle);
+        }
+
+        internal bool AnyTogglesOn()
+        {
+            return toggles.Exists(t => t != null && t.isOn);
         }
 
         internal void NotifyToggleOn(Toggle toggle)
