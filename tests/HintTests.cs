@@ -8,6 +8,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using Object = UnityEngine.Object;
 
 public class HintTests : EngineTest
 {
@@ -24,14 +25,23 @@ public class HintTests : EngineTest
             File.Copy(file, to);
         }
         Application.dataPath = dir;
-        typeof(Singleton<HintHelper>).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        ResetSingletons();
     }
 
     public override void Dispose()
     {
         base.Dispose();
+        ResetSingletons();
         Application.dataPath = oldDataPath;
         Directory.Delete(dir, true);
+    }
+
+    private static void ResetSingletons()
+    {
+        foreach (Type t in new[] { typeof(Singleton<HintHelper>), typeof(Singleton<UserBehaviour>), typeof(Singleton<GameCtrl>) })
+        {
+            t.GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        }
     }
 
     private static void Set(object target, string field, object value)
@@ -39,14 +49,29 @@ public class HintTests : EngineTest
         target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
     }
 
-    private string ConfigFile(string scene)
+    // Builds the object inactive, sets the serialized fields (name, value pairs), then activates it.
+    private static T Make<T>(params object[] fields) where T : MonoBehaviour
     {
-        return Path.Combine(dir, "Resources", "HintConfig", scene + ".json");
+        var go = new GameObject(typeof(T).Name);
+        go.SetActive(false);
+        T c = go.AddComponent<T>();
+        for (int i = 0; i < fields.Length; i += 2)
+        {
+            Set(c, (string)fields[i], fields[i + 1]);
+        }
+        go.SetActive(true);
+        return c;
+    }
+
+    private static Image NewImage(string name)
+    {
+        return new GameObject(name, typeof(Image)).GetComponent<Image>();
     }
 
     private HintConfig Config(string scene)
     {
-        return LitJson.JsonMapper.ToObject<HintConfig>(File.ReadAllText(ConfigFile(scene)));
+        string file = Path.Combine(dir, "Resources", "HintConfig", scene + ".json");
+        return File.Exists(file) ? LitJson.JsonMapper.ToObject<HintConfig>(File.ReadAllText(file)) : null;
     }
 
     private void WritePrefab(string path, string json)
@@ -56,7 +81,7 @@ public class HintTests : EngineTest
         File.WriteAllText(file, json);
     }
 
-    /// <summary>Runs the action in the next frame's Update, as an event system's click would.</summary>
+    // Runs the action in the next frame's Update, as an event system's click would.
     private class OnUpdate : MonoBehaviour
     {
         public Action Act;
@@ -77,9 +102,8 @@ public class HintTests : EngineTest
         helper.HintPainter.AddStep(new List<Vector3> { new Vector3(1, 2, 0), new Vector3(3, 4, 0) });
         helper.HintPainter.AddStep(new List<Vector3> { new Vector3(5, 6, 0) });
         helper.HintPainter.SaveSteps();
-        HintConfig saved = Config("Game3");
-        Assert.Equal(new[] { 2, 1 }, saved.HintLines.Select(l => l.Points.Count));
-        Assert.Equal(4f, saved.HintLines[0].Points[1].y);
+        Assert.Equal(new[] { 2, 1 }, Config("Game3").HintLines.Select(l => l.Points.Count));
+        Assert.Equal(4f, Config("Game3").HintLines[0].Points[1].y);
 
         new GameObject("Debug").AddComponent<HintStepTimeDebug>();
         helper.HintTimer._stopWatch.Start();
@@ -87,9 +111,8 @@ public class HintTests : EngineTest
         Engine.RunFrames(1);
         Assert.Equal(0f, Time.timeScale);
         helper.HintTimer.SaveStepTime();
-        saved = Config("Game3");
-        Assert.Equal(2, saved.HintLines.Count);
-        Assert.Single(saved.PauseTimes);
+        Assert.Equal(2, Config("Game3").HintLines.Count);
+        Assert.Single(Config("Game3").PauseTimes);
 
         helper.HintTimer._stopWatch.Start();
         SceneManager.LoadScene("Game4");
@@ -100,10 +123,9 @@ public class HintTests : EngineTest
     [Fact]
     public void StepsAreNotSavedOutsideHintMode()
     {
-        HintHelper helper = Singleton<HintHelper>.Instance;
-        helper.HintPainter.AddStep(new List<Vector3> { Vector3.one });
-        helper.HintPainter.SaveSteps();
-        Assert.False(File.Exists(ConfigFile("SampleScene")));
+        Singleton<HintHelper>.Instance.HintPainter.AddStep(new List<Vector3> { Vector3.one });
+        Singleton<HintHelper>.Instance.HintPainter.SaveSteps();
+        Assert.Null(Config("SampleScene"));
     }
 
     [Fact]
@@ -148,7 +170,7 @@ public class HintTests : EngineTest
         HintConfig saved = Config("Game7");
         Assert.Equal(new[] { 2, 3 }, saved.HintLines.Select(l => l.Points.Count));
         Assert.Equal(1f, saved.HintLines[1].Points[1].x);
-        Text message = UnityEngine.Object.FindObjectOfType<SceneInformation>().GetComponentInChildren<Text>();
+        Text message = Object.FindObjectOfType<SceneInformation>().GetComponentInChildren<Text>();
         Assert.Equal("存储完成", message.text);
         Assert.True(message.gameObject.activeInHierarchy);
         Engine.RunFrames(12);
@@ -156,7 +178,7 @@ public class HintTests : EngineTest
     }
 
     [Fact]
-    public void PawGuideKeepsOnePanelWithItsHandOnTheSpotAndShrinksTheMask()
+    public void PawGuideKeepsOnePanelWithItsHandOnTheSpotShrinksTheMaskAndHidesOnClickIfSet()
     {
         var guide = new GuideLogic();
         var spot = new GameObject("Spot").AddComponent<RectTransform>();
@@ -166,18 +188,12 @@ public class HintTests : EngineTest
         TutorialPanel panel = guide.PawGuide(spot);
         Engine.RunFrames(1);
 
-        Assert.Single(UnityEngine.Object.FindObjectsOfType<TutorialPanel>());
+        Assert.Single(Object.FindObjectsOfType<TutorialPanel>());
         Transform hand = panel.transform.Find("hand"), mask = panel.transform.Find("mask");
         Assert.Equal(new Vector3(0, 0.5f, 0), hand.position);
         Assert.True(mask.localScale.x > 4.5f);
         Engine.RunFrames(40);
         Assert.Equal(Vector3.one, mask.localScale);
-    }
-
-    [Fact]
-    public void ATutorialPanelSetToHideOnClickGoesOnAClick()
-    {
-        TutorialPanel panel = new GuideLogic().PawGuide(new GameObject("Spot").AddComponent<RectTransform>());
         Input.PressMouse(0);
         Engine.RunFrames(1);
         Assert.True(panel);
@@ -195,26 +211,19 @@ public class HintTests : EngineTest
     }
 
     [Fact]
-    public void HintEffectDialogShowsOneFingerThatHidesItAfterWaitTime()
+    public void HintEffectDialogShowsOneFingerThatHidesItAfterWaitTimeAndNeedsItsContext()
     {
         var dialog = new GameObject("Dialog").AddComponent<HintEffectDialog>();
-        dialog.Show(HintContext(1f));
+        Assert.Throws<InvalidCastException>(() => dialog.Show(new DialogContext()));
         dialog.Show(HintContext(1f));
         Engine.RunFrames(2);
-        HintEffect effect = UnityEngine.Object.FindObjectsOfType<HintEffect>().Single();
+        HintEffect effect = Object.FindObjectsOfType<HintEffect>().Single();
         Assert.Equal(Vector3.one * 0.8f, effect.transform.Find("Hand").localScale);
         Engine.RunFrames(60);
         Assert.True(dialog.IsShowing);
         Engine.RunFrames(15);
         Assert.False(dialog);
         Assert.False(effect);
-    }
-
-    [Fact]
-    public void HintEffectDialogNeedsAHintEffectContext()
-    {
-        var dialog = new GameObject("Dialog").AddComponent<HintEffectDialog>();
-        Assert.Throws<InvalidCastException>(() => dialog.Show(new DialogContext()));
     }
 
     [Fact]
@@ -230,23 +239,19 @@ public class HintTests : EngineTest
         Assert.False(go);
     }
 
-    private BalloonToolTipsUI Balloons(out Image[] bubbles)
+    private Image[] Balloons()
     {
         UserBehaviour.Instance.UserData.CurrentLevel = 3;
         WritePrefab("Prefabs/Guides/DrawLineGuides/Guide_3", "{\"name\":\"Guide_3\",\"components\":[{\"type\":\"Image\"}]}");
-        var go = new GameObject("Balloons");
-        go.SetActive(false);
-        bubbles = Enumerable.Range(0, 3).Select(i => new GameObject("Bubble" + i, typeof(Image)).GetComponent<Image>()).ToArray();
-        var ui = go.AddComponent<BalloonToolTipsUI>();
-        Set(ui, "_sprites", bubbles);
-        go.SetActive(true);
-        return ui;
+        Image[] bubbles = Enumerable.Range(0, 3).Select(i => NewImage("Bubble" + i)).ToArray();
+        Make<BalloonToolTipsUI>("_sprites", bubbles);
+        return bubbles;
     }
 
     [Fact]
     public void BalloonsShowTheLevelGuideThenCloseAt2Point4Seconds()
     {
-        Balloons(out Image[] bubbles);
+        Image[] bubbles = Balloons();
         Engine.RunFrames(1);
         Image picture = bubbles[2].GetComponentsInChildren<Image>().Last();
         Assert.Equal(0f, picture.color.a);
@@ -261,7 +266,7 @@ public class HintTests : EngineTest
     [Fact]
     public void GameWinClosesTheBalloonsOnlyOnceFullyShown()
     {
-        Balloons(out Image[] bubbles);
+        Image[] bubbles = Balloons();
         Engine.RunFrames(30);
         Singleton<EventManager>.Instance.InvokingEvent(EventsType.GAME_WIN);
         Assert.True(bubbles[0].gameObject.activeSelf);
@@ -280,35 +285,20 @@ public class HintTests : EngineTest
         AppEventListener<AppEvent> onWake = e => wakes++;
         Reg.EventDispatcher.AddEventListener(AppEventType.WAKE_UP_GAME, onWake);
         Singleton<EventManager>.Instance.AddListenEvent(EventsType.FIRST_DRAWLINE, () => draws++);
-        try
-        {
-            var go = new GameObject("StyleGuide");
-            go.SetActive(false);
-            var logic = go.AddComponent<StyleGuideLogic>();
-            Set(logic, "timeLang", 1f);
-            Set(logic, "canvas", new GameObject("Canvas").AddComponent<Canvas>());
-            go.SetActive(true);
-            Engine.RunFrames(2);
-            GameObject shape = GameObject.Find("ShapeRoot_3(Clone)");
-            Transform guideShape = shape.transform.Find("GuideShape");
-            GameObject hint = GameObject.Find("Guide_3(Clone)");
-            Assert.Equal("Canvas", hint.transform.parent.name);
-            Engine.RunFrames(58);
-            Assert.Equal(0, wakes);
-            Engine.RunFrames(2);
-            Assert.True(guideShape.gameObject.activeSelf);
-            Assert.False(hint.activeSelf);
-            Assert.True(wakes > 0 && wakes == draws);
-            Engine.RunFrames(242);
-            Assert.False(shape);
-            Assert.False(hint);
-            Assert.False(GameObject.Find("ShapeRoot_3(Clone)").transform.Find("GuideShape").gameObject.activeSelf);
-            Assert.True(GameObject.Find("Guide_3(Clone)").activeSelf);
-        }
-        finally
-        {
-            Reg.EventDispatcher.RemoveEventListener(AppEventType.WAKE_UP_GAME, onWake);
-        }
+        Make<StyleGuideLogic>("timeLang", 1f, "canvas", new GameObject("Canvas").AddComponent<Canvas>());
+        Engine.RunFrames(59);
+        GameObject shape = GameObject.Find("ShapeRoot_3(Clone)"), hint = GameObject.Find("Guide_3(Clone)");
+        Assert.Equal("Canvas", hint.transform.parent.name);
+        Assert.Equal(0, wakes);
+        Engine.RunFrames(2);
+        Reg.EventDispatcher.RemoveEventListener(AppEventType.WAKE_UP_GAME, onWake);
+        Assert.True(shape.transform.Find("GuideShape").gameObject.activeSelf);
+        Assert.False(hint.activeSelf);
+        Assert.True(wakes > 0 && wakes == draws);
+        Engine.RunFrames(242);
+        Assert.False(shape || hint);
+        Assert.False(GameObject.Find("ShapeRoot_3(Clone)").transform.Find("GuideShape").gameObject.activeSelf);
+        Assert.True(GameObject.Find("Guide_3(Clone)").activeSelf);
     }
 
     [Fact]
@@ -321,16 +311,10 @@ public class HintTests : EngineTest
         var hudButton = new GameObject("Pause", typeof(Button));
         hudButton.transform.SetParent(hud.transform);
         var shape = new GameObject("Shapes") { tag = "ShapeRoot" };
-        var go = new GameObject("StyleGuideDialog");
-        go.SetActive(false);
-        var dialog = go.AddComponent<StyleGuideDialog>();
         var panel = new GameObject("Tutorial");
         panel.SetActive(false);
         var close = new GameObject("Close", typeof(Button)).GetComponent<Button>();
-        Set(dialog, "_tutePanel", panel);
-        Set(dialog, "_buttonClose", close);
-        Set(dialog, "Main_bg", new GameObject("Bg", typeof(Image)).GetComponent<Image>());
-        go.SetActive(true);
+        Make<StyleGuideDialog>("_tutePanel", panel, "_buttonClose", close, "Main_bg", NewImage("Bg"));
         Engine.RunFrames(1);
 
         Assert.False(hudButton.activeSelf || shape.activeSelf || ctrl.activeSelf);

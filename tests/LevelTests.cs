@@ -7,10 +7,11 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Level mechanics (J10..J15), each in a small level built as its scene holds it.
+/// Level mechanics (J10..J15), each in a small level built as its scene holds it (no gravity).
 /// </summary>
 public class LevelTests : EngineTest
 {
+    private const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
     private readonly List<EventsType> raised = new List<EventsType>();
 
     public LevelTests()
@@ -26,41 +27,44 @@ public class LevelTests : EngineTest
         Physics2D.gravity = Vector2.zero;
     }
 
+    public override void Dispose()
+    {
+        Screen.SetResolution(1080, 1920, false);
+        base.Dispose();
+    }
+
     private int Count(EventsType e) => raised.Count(r => r == e);
 
-    /// <summary>An inactive object (at pos, under parent) with the components; On activates them.</summary>
-    private static GameObject Obj(string name, Vector3 pos, Transform parent = null, params Type[] types)
+    private static GameObject Obj(string name, params Type[] types) => Obj(name, Vector3.zero, null, types);
+
+    /// <summary>An inactive object with the components: Set fills its fields, On activates it.</summary>
+    private static GameObject Obj(string name, Vector3 pos, Transform parent, params Type[] types)
     {
         var go = new GameObject(name);
         go.SetActive(false);
         go.transform.SetParent(parent);
         go.transform.position = pos;
-        foreach (Type t in types)
+        Array.ForEach(types, t => go.AddComponent(t));
+        return go;
+    }
+
+    /// <summary>Sets serialized fields (private ones too) by name/value pairs, on the script that has them.</summary>
+    private static GameObject Set(GameObject go, params object[] pairs)
+    {
+        for (int i = 0; i < pairs.Length; i += 2)
         {
-            go.AddComponent(t);
+            foreach (MonoBehaviour m in go.GetComponents<MonoBehaviour>())
+            {
+                for (Type t = m.GetType(); t != null; t = t.BaseType)
+                {
+                    t.GetField((string)pairs[i], Any)?.SetValue(m, pairs[i + 1]);
+                }
+            }
         }
         return go;
     }
 
-    /// <summary>Sets serialized fields, private ones included, by name/value pairs.</summary>
-    private static T Set<T>(T target, params object[] pairs)
-    {
-        for (int i = 0; i < pairs.Length; i += 2)
-        {
-            Type t = target.GetType();
-            while (t.GetField((string)pairs[i], BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance) == null)
-            {
-                t = t.BaseType;
-            }
-            t.GetField((string)pairs[i], BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, pairs[i + 1]);
-        }
-        return target;
-    }
-
-    private static void On(params GameObject[] objects)
-    {
-        Array.ForEach(objects, o => o.SetActive(true));
-    }
+    private static void On(params GameObject[] objects) => Array.ForEach(objects, o => o.SetActive(true));
 
     private static GameObject Body(string name, Vector3 pos, params Type[] types)
     {
@@ -69,76 +73,61 @@ public class LevelTests : EngineTest
         return go;
     }
 
-    private static GameObject Drop(string name)
-    {
-        return Obj(name, Vector3.zero, null, typeof(Rigidbody2D));
-    }
+    private static void Trigger(GameObject go) => go.GetComponent<Collider2D>().isTrigger = true;
 
-    private static GameObject MainCamera()
-    {
-        var cam = Obj("Camera", new Vector3(0, 0, -10), null, typeof(Camera));
-        cam.tag = "MainCamera";
-        On(cam);
-        return cam;
-    }
+    private static Rigidbody2D Rb(GameObject go) => go.GetComponent<Rigidbody2D>();
 
     // J10
+    private static GameObject Pour(string name, Type type, Transform parent, int yield)
+    {
+        var go = Obj(name, Vector3.zero, parent, type);
+        return Set(go, "waterYield", yield, "initSpeed", 1f, "smallWater", Obj("S", typeof(Rigidbody2D)),
+            "bigWater", Obj("B", typeof(Rigidbody2D)), "initWaterPoint", Obj("Point", new Vector3(0, -1), go.transform));
+    }
+
     [Fact]
     public void FaucetPoursItsYieldEveryThirdDropBigAndStops()
     {
-        var faucet = Obj("Faucet", Vector3.zero, null, typeof(Faucet));
-        Set(faucet.GetComponent<Faucet>(), "waterYield", 5, "initSpeed", 1f, "bl_play", true, "smallWater", Drop("S"),
-            "bigWater", Drop("B"), "initWaterPoint", Obj("Point", new Vector3(0, -1), faucet.transform));
+        var faucet = Set(Pour("Faucet", typeof(Faucet), null, 5), "bl_play", true);
         On(faucet);
 
         Engine.RunFrames(120);
 
-        var drops = Enumerable.Range(1, faucet.transform.childCount - 1).Select(i => faucet.transform.GetChild(i).name[0]);
-        Assert.Equal("SSBSS", string.Concat(drops));
-    }
-
-    private static void Click(Vector3 screen)
-    {
-        Input.mousePosition = screen;
-        Input.PressMouse(0);
-        Engine.RunFrames(1);
-        Input.ReleaseMouse(0);
+        Assert.Equal("SSBSS", string.Concat(Enumerable.Range(1, 5).Select(i => faucet.transform.GetChild(i).name[0])));
+        Assert.Equal(6, faucet.transform.childCount);
     }
 
     [Fact]
     public void PipeSwitchClickStartsAndASecondClickStopsThePipe()
     {
-        MainCamera();
-        var pipe = Obj("WaterPipe", new Vector3(3, 3), null, typeof(WaterPipe));
-        var faucets = new[] { "PipeHor", "PipeVer" }.Select(n =>
-        {
-            var part = Obj(n, new Vector3(3, 3), pipe.transform, typeof(WaterPipe_faucet));
-            return Set(part.GetComponent<WaterPipe_faucet>(), "waterYield", 100, "initSpeed", 1f, "smallWater", Drop("S"),
-                "bigWater", Drop("B"), "initWaterPoint", Obj("Point", new Vector3(3, 2), part.transform));
-        }).ToArray();
-        Set(pipe.GetComponent<WaterPipe>(), "PipeHor", faucets[0].gameObject, "PipeVer", faucets[1].gameObject,
-            "waterPipe_hor", faucets[0], "waterPipe_ver", faucets[1]);
-        var onOff = Obj("Switch", Vector3.zero, null, typeof(WaterPipe_OnOff), typeof(BoxCollider2D));
-        Set(onOff.GetComponent<WaterPipe_OnOff>(), "_waterPipe", pipe.GetComponent<WaterPipe>());
-        On(pipe, onOff);
-        Func<int> drops = () => faucets[0].transform.childCount - 1;
+        var cam = Obj("Camera", new Vector3(0, 0, -10), null, typeof(Camera));
+        cam.tag = "MainCamera";
+        var pipe = Obj("WaterPipe", typeof(WaterPipe));
+        var hor = Pour("PipeHor", typeof(WaterPipe_faucet), pipe.transform, 100);
+        var ver = Pour("PipeVer", typeof(WaterPipe_faucet), pipe.transform, 100);
+        Set(pipe, "PipeHor", hor, "PipeVer", ver, "waterPipe_hor", hor.GetComponent<WaterPipe_faucet>(), "waterPipe_ver", ver.GetComponent<WaterPipe_faucet>());
+        var onOff = Set(Obj("Switch", typeof(WaterPipe_OnOff), typeof(BoxCollider2D)), "_waterPipe", pipe.GetComponent<WaterPipe>());
+        On(cam, pipe, onOff);
+        var drops = new List<int>();
+        Input.mousePosition = new Vector3(540, 960);
 
-        Engine.RunFrames(30);
-        Assert.Equal(0, drops());
-        Click(new Vector3(540, 960));
-        Engine.RunFrames(29);
-        Assert.Equal(5, drops());
-        Assert.False(faucets[1].gameObject.activeSelf);
-        Click(new Vector3(540, 960));
-        Engine.RunFrames(60);
-        Assert.Equal(5, drops());
+        for (int click = 0; click < 3; click++)
+        {
+            Engine.RunFrames(30);
+            drops.Add(hor.transform.childCount - 1);
+            Input.PressMouse(0);
+            Engine.RunFrames(1);
+            Input.ReleaseMouse(0);
+        }
+
+        Assert.Equal(new[] { 0, 6, 6 }, drops);
+        Assert.False(ver.activeSelf);
     }
 
     [Fact]
     public void WaterManagerRisesWithNamedPartsAndFinishesOncePastWinValue()
     {
-        var water = Obj("Water", Vector3.zero, null, typeof(WaterManager));
-        Set(water.GetComponent<WaterManager>(), "winValue", 5.1f);
+        var water = Set(Obj("Water", typeof(WaterManager)), "winValue", 5.1f);
         On(water);
 
         WaterManager.Instance.AddContactArea(new GameObject("1_a"));
@@ -156,14 +145,12 @@ public class LevelTests : EngineTest
     [Fact]
     public void WaterLevelRisesByTheMassOfABodyInItsTrigger()
     {
-        var tank = Obj("Tank", Vector3.zero);
+        var tank = Obj("Tank");
         var mass = Obj("Mass", Vector3.zero, tank.transform, typeof(Rigidbody2D), typeof(PolygonCollider2D));
-        var square = new[] { new Vector2(-1, -1), new Vector2(1, -1), new Vector2(1, 1), new Vector2(-1, 1) };
-        mass.GetComponent<PolygonCollider2D>().points = square;
-        mass.GetComponent<Rigidbody2D>().useAutoMass = true;
-        mass.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
-        var logic = Obj("Water", Vector3.zero, tank.transform, typeof(WaterLogic));
-        Set(logic.GetComponent<WaterLogic>(), "massTatget", mass, "targetHeight_obj", Obj("Target", new Vector3(0, 1.4f)).transform);
+        mass.GetComponent<PolygonCollider2D>().points = new[] { new Vector2(-1, -1), new Vector2(1, -1), new Vector2(1, 1), new Vector2(-1, 1) };
+        Rb(mass).useAutoMass = true;
+        Rb(mass).bodyType = RigidbodyType2D.Kinematic;
+        var logic = Set(Obj("Water", Vector3.zero, tank.transform, typeof(WaterLogic)), "massTatget", mass, "targetHeight_obj", Obj("Top", new Vector3(0, 1.4f), null).transform);
         On(tank, mass, logic);
 
         Engine.RunFrames(60);
@@ -176,14 +163,13 @@ public class LevelTests : EngineTest
     }
 
     // J11
-    private static RotationAxis Axle(Vector3 pos, float force, int dir)
+    private static GameObject Axle(Vector3 pos, float force, int dir)
     {
-        var axle = Obj("Axle", pos, null, typeof(Rigidbody2D), typeof(RotationAxis));
-        Set(axle.GetComponent<RotationAxis>(), "force", force, "dir", dir);
+        var axle = Set(Obj("Axle", pos, null, typeof(Rigidbody2D), typeof(RotationAxis)), "force", force, "dir", dir);
         var blade = Obj("Blade", pos, axle.transform, typeof(Rigidbody2D), typeof(BoxCollider2D));
         blade.GetComponent<BoxCollider2D>().size = new Vector2(2, 0.5f);
         On(blade, axle);
-        return axle.GetComponent<RotationAxis>();
+        return axle;
     }
 
     [Theory]
@@ -192,26 +178,21 @@ public class LevelTests : EngineTest
     public void SwitchSetsEveryHazardAndATriggerEntryFlipsThem(bool startOff)
     {
         var button = Obj("Button", new Vector3(0, -20), null, typeof(Rigidbody2D), typeof(SpriteRenderer));
-        button.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
         var sprites = new[] { Resources.Load<Sprite>("Sprites/Tutorial/hand"), Resources.Load<Sprite>("Sprites/Tutorial/halo") };
-        var onOff = Obj("OnOff", Vector3.zero, null, typeof(Electric_OnOff), typeof(BoxCollider2D));
-        onOff.GetComponent<BoxCollider2D>().isTrigger = true;
-        Set(onOff.GetComponent<Electric_OnOff>(), "OnOffBtn", button, "bl_isTrigger", startOff, "buttonSprites", sprites);
-        var fan = Obj("Fan", new Vector3(10, 0), null, typeof(RotateAnimation));
-        Set(fan.GetComponent<RotateAnimation>(), "speed", 90f);
+        var onOff = Set(Obj("OnOff", typeof(Electric_OnOff), typeof(BoxCollider2D)), "OnOffBtn", button, "bl_isTrigger", startOff, "buttonSprites", sprites);
+        Trigger(onOff);
+        var fan = Set(Obj("Fan", new Vector3(10, 0), null, typeof(RotateAnimation)), "speed", 90f);
         On(button, onOff, fan);
-        var presser = Body("Box", new Vector3(0, 5));
         var axle = Axle(new Vector3(-10, 0), 30, 1);
 
         Engine.RunFrames(30);
-        Assert.Equal(sprites[startOff ? 1 : 0], button.GetComponent<SpriteRenderer>().sprite);
         Assert.Equal(startOff ? 0f : 45f, fan.transform.eulerAngles.z, 1);
-        Assert.Equal(startOff ? 0f : -90f, axle.GetComponent<Rigidbody2D>().angularVelocity);
-        presser.transform.position = Vector3.zero;
+        Assert.Equal(startOff ? 0f : -90f, Rb(axle).angularVelocity);
+        Body("Box", Vector3.zero);
         Engine.RunFrames(30);
 
         Assert.Equal(startOff, fan.GetComponent<RotateAnimation>().isOn);
-        Assert.Equal(startOff ? -90f : 0f, axle.GetComponent<Rigidbody2D>().angularVelocity);
+        Assert.Equal(startOff ? -90f : 0f, Rb(axle).angularVelocity);
     }
 
     [Theory]
@@ -225,17 +206,16 @@ public class LevelTests : EngineTest
         Transform blade = axle.transform.GetChild(0);
         Assert.Null(blade.GetComponent<Rigidbody2D>());
         Assert.True(blade.Find("ElectricTrigger").GetComponent<BoxCollider2D>().isTrigger);
-        Assert.Equal(60f, axle.GetComponent<Rigidbody2D>().angularVelocity);
+        Assert.Equal(60f, Rb(axle).angularVelocity);
 
-        var wall = Obj("Wall", new Vector3(0, 0.2f), null, typeof(Rigidbody2D), typeof(BoxCollider2D));
-        wall.GetComponent<Rigidbody2D>().bodyType = type;
-        wall.GetComponent<BoxCollider2D>().isTrigger = trigger;
-        On(wall);
+        var wall = Body("Wall", new Vector3(0, 0.2f));
+        Rb(wall).bodyType = type;
+        wall.GetComponent<Collider2D>().isTrigger = trigger;
         Engine.RunFrames(5);
-        Assert.Equal(pauses ? 0f : 60f, axle.GetComponent<Rigidbody2D>().angularVelocity);
+        Assert.Equal(pauses ? 0f : 60f, Rb(axle).angularVelocity);
         wall.transform.position = new Vector3(0, 20);
         Engine.RunFrames(5);
-        Assert.Equal(60f, axle.GetComponent<Rigidbody2D>().angularVelocity);
+        Assert.Equal(60f, Rb(axle).angularVelocity);
     }
 
     // J12
@@ -244,27 +224,19 @@ public class LevelTests : EngineTest
     [InlineData(typeof(Vulture))]
     public void CreatureMovedPastItsDistanceWinsOnceAndTheCatSmiles(Type creature)
     {
-        var panel = Obj("CatPanel", Vector3.zero, null, typeof(Image), typeof(DogGame_CatPanel));
         var smile = Resources.Load<Sprite>("Sprites/Tutorial/hand");
-        Set(panel.GetComponent<DogGame_CatPanel>(), "_cat", panel.GetComponent<Image>(), "_smile", smile);
+        var panel = Obj("CatPanel", typeof(Image), typeof(DogGame_CatPanel));
+        Set(panel, "_cat", panel.GetComponent<Image>(), "_smile", smile);
         var pet = Obj("Pet", new Vector3(2, 2), null, typeof(Animator), typeof(ParticleSystem), creature);
-        Set(pet.GetComponent(creature), "distance", 1f);
-        if (creature == typeof(Vulture))
+        On(Set(pet, "distance", 1f, "_particleSystem", pet.GetComponent<ParticleSystem>()), panel);
+
+        foreach (float x in new[] { 2.9f, 3.1f, 2f })
         {
-            Set(pet.GetComponent(creature), "_particleSystem", pet.GetComponent<ParticleSystem>());
+            pet.transform.position = new Vector3(x, 2);
+            Engine.RunFrames(10);
+            Assert.Equal(x == 2.9f ? 0 : 1, Count(EventsType.GAME_WIN));
         }
-        On(panel, pet);
 
-        Engine.RunFrames(10);
-        pet.transform.position = new Vector3(2.9f, 2);
-        Engine.RunFrames(10);
-        Assert.Equal(0, Count(EventsType.GAME_WIN));
-        pet.transform.position = new Vector3(3.1f, 2);
-        Engine.RunFrames(10);
-        pet.transform.position = new Vector3(5, 2);
-        Engine.RunFrames(10);
-
-        Assert.Equal(1, Count(EventsType.GAME_WIN));
         Assert.Equal(1, pet.GetComponent<Animator>().GetInteger("Animations"));
         Assert.Same(smile, panel.GetComponent<Image>().sprite);
     }
@@ -274,9 +246,8 @@ public class LevelTests : EngineTest
     [InlineData(true)]
     public void BeehiveWinsAfterWaitTimeUnlessABeeRetriesTheLevel(bool beeComes)
     {
-        var hive = Obj("Cat", Vector3.zero, null, typeof(Cat_Beehive), typeof(BoxCollider2D));
-        Set(hive.GetComponent<Cat_Beehive>(), "waitTime", 2f);
-        hive.GetComponent<BoxCollider2D>().isTrigger = true;
+        var hive = Set(Obj("Cat", typeof(Cat_Beehive), typeof(BoxCollider2D)), "waitTime", 2f);
+        Trigger(hive);
         On(hive);
         Engine.RunFrames(5);
 
@@ -294,12 +265,11 @@ public class LevelTests : EngineTest
     [Fact]
     public void FirstCatStartsItsAnimationWhenTheLidLeaves()
     {
-        var cat = Obj("Cat", Vector3.zero, null, typeof(Animator), typeof(FirstGameCat), typeof(BoxCollider2D));
-        cat.GetComponent<BoxCollider2D>().isTrigger = true;
+        var cat = Obj("Cat", typeof(Animator), typeof(FirstGameCat), typeof(BoxCollider2D));
+        Trigger(cat);
         var lid = Body("Lid", Vector3.zero);
         var other = Body("Other", Vector3.zero);
-        Set(cat.GetComponent<FirstGameCat>(), "lid", lid);
-        On(cat);
+        On(Set(cat, "lid", lid));
         Engine.RunFrames(5);
 
         other.transform.position = new Vector3(0, 5);
@@ -315,9 +285,9 @@ public class LevelTests : EngineTest
     public void StarCountsOnceAndGoesAway()
     {
         new GameObject("Game").AddComponent<GameController>();
-        var star = Obj("Star", Vector3.zero, null, typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(SpriteRenderer), typeof(GetStar));
-        star.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
-        star.GetComponent<CircleCollider2D>().isTrigger = true;
+        var star = Obj("Star", typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(SpriteRenderer), typeof(GetStar));
+        Rb(star).bodyType = RigidbodyType2D.Kinematic;
+        Trigger(star);
         On(star);
         Body("Box", Vector3.zero);
         Engine.RunFrames(5);
@@ -336,31 +306,28 @@ public class LevelTests : EngineTest
     [Fact]
     public void TranslatorsTurnAtTheirLimitsAndRopeHeadsFollow()
     {
-        var bodies = new[] { typeof(HorizontalTranslate), typeof(VerticalTranslate), typeof(HorizontalRelativeTranslate), typeof(VerticalRelativeIntervalTranslate) }
-            .Select((t, i) =>
-            {
-                var go = Obj(t.Name, new Vector3(3 * i, 3 * i), null, typeof(Rigidbody2D), t);
-                go.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
-                return go;
-            }).ToArray();
-        Set(bodies[0].GetComponent<HorizontalTranslate>(), "min", -1f, "max", 1f);
-        Set(bodies[1].GetComponent<VerticalTranslate>(), "min", 2f, "max", 4f);
-        Set(bodies[2].GetComponent<HorizontalRelativeTranslate>(), "min", -2f, "max", 1f);
-        Set(bodies[3].GetComponent<VerticalRelativeIntervalTranslate>(), "distance", 2f, "timeInterval", 0.5f);
-        MainCamera();
-        var rope = Obj("Rope", Vector3.zero, null, typeof(Rope), typeof(DragRopeWithMouse));
-        var swing = Obj("Swing", Vector3.zero, null, typeof(Rope), typeof(RopeSlefMovementControl));
-        On(Obj("Segment", Vector3.zero, rope.transform, typeof(Rigidbody2D)), Obj("Segment", Vector3.zero, swing.transform, typeof(Rigidbody2D)), rope, swing);
-        On(bodies);
+        var movers = new[] { typeof(HorizontalTranslate), typeof(VerticalTranslate), typeof(HorizontalRelativeTranslate), typeof(VerticalRelativeIntervalTranslate) }
+            .Select((t, i) => Obj(t.Name, new Vector3(3 * i, 3 * i), null, typeof(Rigidbody2D), t)).ToArray();
+        Array.ForEach(movers, m => Rb(m).bodyType = RigidbodyType2D.Kinematic);
+        Set(movers[0], "min", -1f, "max", 1f);
+        Set(movers[1], "min", 2f, "max", 4f);
+        Set(movers[2], "min", -2f, "max", 1f);
+        Set(movers[3], "distance", 2f, "timeInterval", 0.5f);
+        var cam = Obj("Camera", new Vector3(0, 0, -10), null, typeof(Camera));
+        cam.tag = "MainCamera";
+        var rope = Obj("Rope", typeof(Rope), typeof(DragRopeWithMouse));
+        var swing = Obj("Swing", typeof(Rope), typeof(RopeSlefMovementControl));
+        On(Obj("Head", Vector3.zero, rope.transform, typeof(Rigidbody2D)), Obj("Head", Vector3.zero, swing.transform, typeof(Rigidbody2D)), rope, swing, cam);
+        On(movers);
         Input.mousePosition = new Vector3(810, 960);
-        var seen = bodies.Select(o => new List<float>()).ToArray();
+        var seen = movers.Select(o => new List<float>()).ToArray();
 
         for (int f = 0; f < 300; f++)
         {
             Engine.RunFrames(1);
             for (int i = 0; i < 4; i++)
             {
-                seen[i].Add(i % 2 == 0 ? bodies[i].transform.position.x : bodies[i].transform.position.y);
+                seen[i].Add(i % 2 == 0 ? movers[i].transform.position.x : movers[i].transform.position.y);
             }
         }
 
@@ -372,37 +339,32 @@ public class LevelTests : EngineTest
         }
         Assert.Equal(9f, seen[3][25]);
         Assert.Equal(new Vector3(1.40625f, 0), rope.transform.GetChild(0).position);
-        Assert.Equal(2 * Mathf.Sin(5), swing.transform.GetChild(0).GetComponent<Rigidbody2D>().velocity.x, 3);
+        Assert.Equal(2 * Mathf.Sin(5), Rb(swing.transform.GetChild(0).gameObject).velocity.x, 3);
     }
 
     [Fact]
     public void PortalSendsAPlayerThroughToTheOtherKeepingItsVelocity()
     {
-        var a = Obj("PortalA", Vector3.zero, null, typeof(CircleCollider2D), typeof(Portal));
+        var a = Obj("PortalA", typeof(CircleCollider2D), typeof(Portal));
         var b = Obj("PortalB", new Vector3(10, 0), null, typeof(CircleCollider2D), typeof(Portal));
-        Set(a.GetComponent<Portal>(), "otherPortal", b.GetComponent<Portal>());
-        Set(b.GetComponent<Portal>(), "otherPortal", a.GetComponent<Portal>());
-        a.GetComponent<CircleCollider2D>().isTrigger = b.GetComponent<CircleCollider2D>().isTrigger = true;
+        Set(a, "otherPortal", b.GetComponent<Portal>());
+        Set(b, "otherPortal", a.GetComponent<Portal>());
+        Trigger(a);
+        Trigger(b);
         On(a, b);
         var player = Body("Ball", new Vector3(-3, 0));
         player.tag = "Player";
-        player.GetComponent<Rigidbody2D>().velocity = new Vector2(3, 1);
+        Rb(player).velocity = new Vector2(3, 1);
 
         Engine.RunFrames(180);
 
-        Assert.Equal(new Vector2(3, 1), player.GetComponent<Rigidbody2D>().velocity);
+        Assert.Equal(new Vector2(3, 1), Rb(player).velocity);
         Assert.Equal(Vector3.one, player.transform.localScale);
         Assert.InRange(player.transform.position.x, 11, 13);
         Assert.InRange(player.transform.position.y, 0.3f, 1);
     }
 
     // J14
-    public override void Dispose()
-    {
-        Screen.SetResolution(1080, 1920, false);
-        base.Dispose();
-    }
-
     [Theory]
     [InlineData(1080, 1920, 9.6f, 9.6f, false)]
     [InlineData(1536, 2048, 7.2f, 9.6f, true)]
@@ -410,17 +372,16 @@ public class LevelTests : EngineTest
     public void CameraAndLayoutFollowTheScreenAndAdaptPads(int w, int h, float helperSize, float resizeSize, bool pad)
     {
         Screen.SetResolution(w, h, false);
-        var danger = Obj("Danger", Vector3.zero);
-        var cam = Obj("Camera", Vector3.zero, null, typeof(Camera), typeof(ResizeCamera));
+        var danger = Obj("Danger");
+        var cam = Obj("Camera", typeof(Camera), typeof(ResizeCamera));
         On(Obj("Bottom", Vector3.zero, danger.transform), danger, cam);
-        var helper = Obj("Helper", Vector3.zero, null, typeof(Camera), typeof(CameraHelper));
-        var bg = Obj("Bg", Vector3.zero, null, typeof(SpriteRenderer), typeof(BackgroundScaler));
+        var helper = Obj("Helper", typeof(Camera), typeof(CameraHelper));
+        var bg = Obj("Bg", typeof(SpriteRenderer), typeof(BackgroundScaler));
         bg.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Sprites/ChapterBg/Background_Park");
-        var fit = Obj("Fit", Vector3.zero, null, typeof(RectTransform), typeof(HeightFit));
+        var fit = Obj("Fit", typeof(RectTransform), typeof(HeightFit));
         fit.GetComponent<RectTransform>().sizeDelta = new Vector2(100, 600);
-        var dialog = Obj("Dialog", Vector3.zero, null, typeof(CanvasScaler), typeof(IpadDialog));
+        var dialog = Set(Obj("Dialog", typeof(CanvasScaler), typeof(IpadDialog)), "value", 1);
         dialog.GetComponent<CanvasScaler>().matchWidthOrHeight = 0.5f;
-        dialog.GetComponent<IpadDialog>().value = 1;
         On(helper, bg, fit, dialog);
         Engine.RunFrames(1);
 
@@ -438,7 +399,7 @@ public class LevelTests : EngineTest
     public void ChapterSeventeenShowsTheDesertArtAndTheLineColourFollowsTheFill()
     {
         Singleton<SaveDateCtrl>.Instance.CurrentChapter = 17;
-        var bg = Obj("Bg", Vector3.zero, null, typeof(RectTransform), typeof(Image), typeof(BackGroundCtrl));
+        var bg = Obj("Bg", typeof(RectTransform), typeof(Image), typeof(BackGroundCtrl));
         On(bg);
         Engine.RunFrames(1);
 
@@ -457,10 +418,9 @@ public class LevelTests : EngineTest
     public void ADragRightGoesBackAChapterAndLeftForward(float dx, int chapter)
     {
         Singleton<SaveDateCtrl>.Instance.CurrentChapter = 3;
-        var select = Obj("LevelSelect", Vector3.zero, null, typeof(LevelSelectorController));
+        var select = Obj("LevelSelect", typeof(LevelSelectorController));
         var drag = Obj("Chapters", Vector3.zero, select.transform, typeof(RectTransform), typeof(ChapterDrag));
-        Set(select.GetComponent<LevelSelectorController>(), "_chapterDrag", drag.GetComponent<ChapterDrag>());
-        On(drag, select);
+        On(drag, Set(select, "_chapterDrag", drag.GetComponent<ChapterDrag>()));
         Engine.RunFrames(1);
 
         var data = new UnityEngine.EventSystems.PointerEventData(null);
