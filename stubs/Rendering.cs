@@ -96,12 +96,6 @@ namespace UnityEngine
         {
             positions[index] = position;
         }
-
-        /// <summary>Sets the first points; positionCount is left as it is.</summary>
-        public void SetPositions(Vector3[] points)
-        {
-            Array.Copy(points, positions, Math.Min(points.Length, positions.Length));
-        }
     }
 
     public class Material : Object

@@ -354,12 +354,6 @@ namespace UnityEngine.UI
     {
         [SerializeField] private Graphic m_TargetGraphic;
 
-        public Graphic targetGraphic
-        {
-            get { return m_TargetGraphic; }
-            set { m_TargetGraphic = value; }
-        }
-
         public Image image
         {
             get { return m_TargetGraphic as Image; }
