@@ -83,7 +83,7 @@ namespace UnityEngine
             DG.Tweening.DOTween.Step(Time.deltaTime, Time.unscaledDeltaTime);
             SendToAll("LateUpdate");
             SendToAll("OnGUI");
-            RunDestroys(false);
+            RunDestroys();
             InFrame = false;
             SceneManagement.SceneManager.LoadPending();
             Input.EndFrame();
@@ -181,9 +181,9 @@ namespace UnityEngine
             destroys.Add(new KeyValuePair<Object, float>(obj, at));
         }
 
-        private static void RunDestroys(bool all)
+        private static void RunDestroys()
         {
-            foreach (KeyValuePair<Object, float> due in destroys.Where(d => all || d.Value <= Time.time + 1e-5f).ToList())
+            foreach (KeyValuePair<Object, float> due in destroys.Where(d => d.Value <= Time.time + 1e-5f).ToList())
             {
                 destroys.Remove(due);
                 if (due.Key)

@@ -308,7 +308,7 @@ namespace UnityEngine
         public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
 
-        internal virtual void CopyFrom(Transform other)
+        internal void CopyFrom(Transform other)
         {
             localPosition = other.localPosition;
             localRotation = other.localRotation;
