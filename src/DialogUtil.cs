@@ -28,15 +28,15 @@ public class DialogUtil : MonoSingleton<DialogUtil>
     }
 
     /// <summary>
-    /// Instantiates the dialog prefab of that name and shows it, with no context. The game's
-    /// callers pass false for both flags (other dialogs stay, a new copy is made), the only mode
-    /// there is here.
+    /// Instantiates the dialog prefab of that name and shows it with the context, if any. The
+    /// game's callers pass false for both flags (other dialogs stay, a new copy is made), the only
+    /// mode there is here.
     /// </summary>
-    public BaseDialog ShowDialog(string dialogName, bool closeOthers, bool useCache)
+    public BaseDialog ShowDialog(string dialogName, bool closeOthers, bool useCache, DialogContext context = null)
     {
         BaseDialog dialog = Instantiate(Resources.Load<BaseDialog>(DialogPath + dialogName));
         dialog.gameObject.name = dialogName;
-        dialog.Show(null);
+        dialog.Show(context);
         return dialog;
     }
 

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 /// <summary>
 /// The player's progress.
 /// </summary>
@@ -7,4 +9,9 @@ public class UserData
     /// The level being played; level N is the scene "GameN".
     /// </summary>
     public int CurrentLevel = 1;
+
+    /// <summary>
+    /// The best stars won in each level, by level number.
+    /// </summary>
+    public Dictionary<int, int> LevelStars = new Dictionary<int, int>();
 }

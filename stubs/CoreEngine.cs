@@ -56,6 +56,7 @@ namespace UnityEngine
             SceneManagement.SceneManager.Reset();
             DG.Tweening.DOTween.Reset();
             Physics2D.Reset();
+            Purchasing.UnityPurchasing.Reset();
         }
 
         /// <summary>True while a frame runs: a scene load asked for then waits for the frame's end.</summary>

@@ -176,6 +176,11 @@ namespace UnityEngine.Purchasing
             approveNext = true;
         }
 
+        internal static void Reset()
+        {
+            approveNext = false;
+        }
+
         /// <summary>Whether this purchase is paid, using up the one approval if there is one.</summary>
         internal static bool TakeApproval()
         {

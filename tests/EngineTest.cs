@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -9,13 +10,38 @@ using Xunit;
 /// </summary>
 public abstract class EngineTest : IDisposable
 {
+    private readonly string oldDataPath = Application.dataPath;
+    private string copy;
+
     protected EngineTest()
     {
         Engine.Reset();
     }
 
+    /// <summary>
+    /// Points the game at a copy of its resources, for a test that writes or changes them; the
+    /// copy's folder (dataPath) is returned and deleted when the test ends.
+    /// </summary>
+    protected string CopyResources()
+    {
+        copy = Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N"));
+        foreach (string file in Directory.GetFiles(Path.Combine(oldDataPath, "Resources"), "*", SearchOption.AllDirectories))
+        {
+            string to = Path.Combine(copy, Path.GetRelativePath(oldDataPath, file));
+            Directory.CreateDirectory(Path.GetDirectoryName(to));
+            File.Copy(file, to);
+        }
+        Application.dataPath = copy;
+        return copy;
+    }
+
     public virtual void Dispose()
     {
         Engine.Reset();
+        if (copy != null)
+        {
+            Application.dataPath = oldDataPath;
+            Directory.Delete(copy, true);
+        }
     }
 }

@@ -12,19 +12,12 @@ using Object = UnityEngine.Object;
 
 public class HintTests : EngineTest
 {
-    private readonly string oldDataPath = Application.dataPath;
-    private readonly string dir = Path.Combine(Path.GetTempPath(), "hints-" + Guid.NewGuid().ToString("N"));
+    private readonly string dir;
 
     public HintTests()
     {
         // Files are written under dataPath/Resources: work on a copy of the game's resources.
-        foreach (string file in Directory.GetFiles(Path.Combine(oldDataPath, "Resources"), "*", SearchOption.AllDirectories))
-        {
-            string to = Path.Combine(dir, Path.GetRelativePath(oldDataPath, file));
-            Directory.CreateDirectory(Path.GetDirectoryName(to));
-            File.Copy(file, to);
-        }
-        Application.dataPath = dir;
+        dir = CopyResources();
         ResetSingletons();
     }
 
@@ -32,8 +25,6 @@ public class HintTests : EngineTest
     {
         base.Dispose();
         ResetSingletons();
-        Application.dataPath = oldDataPath;
-        Directory.Delete(dir, true);
     }
 
     private static void ResetSingletons()

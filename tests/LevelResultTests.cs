@@ -33,62 +33,36 @@ public class LevelResultTests : EngineTest
         get { return Singleton<DiamondSystemModel>.Instance.DiamondSystemdata().DiamondNum; }
     }
 
-    private static T Child<T>(GameObject parent, string name) where T : Component
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform);
-        return go.AddComponent<T>();
-    }
-
-    private static T[] Row<T>(GameObject parent, string name) where T : Component
-    {
-        return new[] { Child<T>(parent, name + 1), Child<T>(parent, name + 2), Child<T>(parent, name + 3) };
-    }
-
-    // The dialog as its prefab holds it: three stars with their highlights and particles, the gem
-    // panel and reward, and both buttons scaled to zero until they scale in.
-    private static LevelResultDialog BuildDialog()
-    {
-        var root = new GameObject("LevelResultDialog");
-        root.SetActive(false);
-        root.AddComponent<Canvas>();
-        var dialog = root.AddComponent<LevelResultDialog>();
-        dialog.CanvasGroup = Child<CanvasGroup>(root, "Content");
-        dialog.Stars = Row<Image>(root, "Star");
-        dialog.StarHighlights = Row<Image>(root, "Highlight");
-        dialog.StarParticle = Row<ParticleSystem>(root, "Particle");
-        dialog.StarBlinkParticle = Row<ParticleSystem>(root, "Blink");
-        dialog.GemPanel = Child<GemPanel>(root, "GemPanel");
-        dialog.GemPanel.canvasGroup = dialog.GemPanel.gameObject.AddComponent<CanvasGroup>();
-        dialog.GemPanel.canvasGroup.alpha = 0;
-        dialog.GemReward = Child<GemReward>(root, "GemReward");
-        typeof(GemReward).GetField("_text", BindingFlags.Instance | BindingFlags.NonPublic)
-            .SetValue(dialog.GemReward, dialog.GemReward.gameObject.AddComponent<Text>());
-        dialog.GemReward.gameObject.SetActive(false);
-        dialog.ButtonVideo = Child<Button>(root, "ButtonVideo");
-        dialog.ButtonVideo.gameObject.AddComponent<PlayButtonAnim>().enabled = false;
-        dialog.ButtonVideo.transform.localScale = Vector3.zero;
-        dialog.ButtonNextLevel = Child<Button>(root, "ButtonNextLevel");
-        dialog.ButtonNextLevel.transform.localScale = Vector3.zero;
-        return dialog;
-    }
-
     private static LevelResultDialog ShowResult(int lastStarNum, int starNum)
     {
-        LevelResultDialog dialog = BuildDialog();
-        dialog.Show(new LevelResultContext { lastStarNum = lastStarNum, starNum = starNum });
-        return dialog;
+        return (LevelResultDialog)MonoSingleton<DialogUtil>.Instance.ShowDialog("LevelResultDialog", false, false,
+            new LevelResultContext { lastStarNum = lastStarNum, starNum = starNum });
+    }
+
+    // A level won as the game plays it: its scene's controller, the stars GetStar counts, then a
+    // goal's GAME_WIN; returns the result dialog that opened.
+    private static LevelResultDialog Win(string scene, int stars)
+    {
+        SceneManager.LoadScene(scene);
+        GameController controller = new GameObject("GameController").AddComponent<GameController>();
+        for (int i = 0; i < stars; i++)
+        {
+            controller.AddStartCount();
+        }
+        Singleton<EventManager>.Instance.InvokingEvent(EventsType.GAME_WIN);
+        Engine.RunFrames(360);
+        return Assert.Single(Object.FindObjectsOfType<LevelResultDialog>());
     }
 
     [Theory]
     [InlineData(true)]
     [InlineData(false)]
-    public void TheResultPaysNewStarsAnimatesThemAndScalesInTheButtons(bool videoReady)
+    public void WinningALevelShowsItsStarsPaysNewOnesOnceAndScalesInTheButtons(bool videoReady)
     {
         Ads.RewardedVideo.SetReadyForTest(videoReady);
-        LevelResultDialog dialog = ShowResult(0, 2);
-        Engine.RunFrames(360);
+        LevelResultDialog dialog = Win("Game2", 2);
 
+        Assert.Equal("Game2", UserBehaviour.Instance.LevelName);
         Assert.Equal(15d, Gems);
         Assert.Equal(15, dialog.LevelGem);
         Assert.Equal("+15", dialog.GemReward.GetComponent<Text>().text);
@@ -105,18 +79,13 @@ public class LevelResultTests : EngineTest
         Assert.Equal(Vector3.one, dialog.ButtonNextLevel.transform.localScale);
         Assert.Equal(videoReady, dialog.ButtonVideo.transform.localScale.x > 0.9f);
         Assert.Equal(videoReady, dialog.ButtonVideo.GetComponent<PlayButtonAnim>().enabled);
-    }
 
-    [Theory]
-    [InlineData(1, 3, 30)]
-    [InlineData(3, 3, 0)]
-    public void OnlyNewStarsPayAndOnlyOnce(int lastStarNum, int starNum, double gems)
-    {
-        LevelResultDialog dialog = ShowResult(lastStarNum, starNum);
-        Engine.RunFrames(360);
-
-        Assert.Equal(gems, Gems);
-        Assert.Equal(gems > 0, dialog.GemReward.gameObject.activeSelf);
+        Assert.Equal(20, Win("Game2", 3).LevelGem);
+        Assert.Equal(5, Win("Game3", 1).LevelGem);
+        dialog = Win("Game2", 1);
+        Assert.Equal(3, dialog.DialogContext.lastStarNum);
+        Assert.False(dialog.GemReward.gameObject.activeSelf);
+        Assert.Equal(40d, Gems);
     }
 
     [Fact]

@@ -103,7 +103,7 @@ public class LevelTests : EngineTest
         var cam = Obj("Camera", new Vector3(0, 0, -10), null, typeof(Camera));
         cam.tag = "MainCamera";
         var pipe = Obj("WaterPipe", typeof(WaterPipe));
-        var hor = Pour("PipeHor", typeof(WaterPipe_faucet), pipe.transform, 100);
+        var hor = Pour("PipeHor", typeof(WaterPipe_faucet), pipe.transform, 10);
         var ver = Pour("PipeVer", typeof(WaterPipe_faucet), pipe.transform, 100);
         Set(pipe, "PipeHor", hor, "PipeVer", ver, "waterPipe_hor", hor.GetComponent<WaterPipe_faucet>(), "waterPipe_ver", ver.GetComponent<WaterPipe_faucet>());
         var onOff = Set(Obj("Switch", typeof(WaterPipe_OnOff), typeof(BoxCollider2D)), "_waterPipe", pipe.GetComponent<WaterPipe>());
@@ -111,7 +111,7 @@ public class LevelTests : EngineTest
         var drops = new List<int>();
         Input.mousePosition = new Vector3(540, 960);
 
-        for (int click = 0; click < 3; click++)
+        for (int click = 0; click < 4; click++)
         {
             Engine.RunFrames(30);
             drops.Add(hor.transform.childCount - 1);
@@ -120,7 +120,8 @@ public class LevelTests : EngineTest
             Input.ReleaseMouse(0);
         }
 
-        Assert.Equal(new[] { 0, 6, 6 }, drops);
+        // Started again, it pours what is left of its yield of 10 and stops there.
+        Assert.Equal(new[] { 0, 6, 6, 10 }, drops);
         Assert.False(ver.activeSelf);
     }
 
@@ -252,13 +253,15 @@ public class LevelTests : EngineTest
         Engine.RunFrames(5);
 
         EventManager.Instance.InvokingEvent(EventsType.BEE_START);
-        Engine.RunFrames(30);
+        Engine.RunFrames(70);
         Body("Bee", beeComes ? Vector3.zero : new Vector3(0, 5)).tag = "Bee";
-        Engine.RunFrames(80);
-        Assert.Equal(beeComes, hive == null);
+        Engine.RunFrames(25);
         Assert.Equal(0, Count(EventsType.GAME_WIN));
-        Engine.RunFrames(20);
+        Engine.RunFrames(55);
 
+        // A bee 1.4 s into the 2 s wait: the win that would come at 2 s is cancelled, the retry
+        // reloads the level at 2.4 s.
+        Assert.Equal(beeComes, hive == null);
         Assert.Equal(beeComes ? 0 : 1, Count(EventsType.GAME_WIN));
     }
 
@@ -284,6 +287,7 @@ public class LevelTests : EngineTest
     [Fact]
     public void StarCountsOnceAndGoesAway()
     {
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Game1");
         new GameObject("Game").AddComponent<GameController>();
         var star = Obj("Star", typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(SpriteRenderer), typeof(GetStar));
         Rb(star).bodyType = RigidbodyType2D.Kinematic;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using LitJson;
@@ -331,11 +332,16 @@ public class SkinTests : EngineTest
     public void TappingTheRewardEquipsItAndEveryWayOutHidesTheDialog(string button, bool equipped)
     {
         Model.SkinData.IsHasGuide = true;
+        // The art made 500 wide and 300 high (its PNG header's size): the longer side fits 250.
+        string png = Path.Combine(CopyResources(), "Resources", "Sprites", "SkinItem", "Clothers", "Cloth_Bat.png");
+        byte[] data = File.ReadAllBytes(png);
+        (data[18], data[19], data[22], data[23]) = (0x01, 0xF4, 0x01, 0x2C);
+        File.WriteAllBytes(png, data);
         var (dialog, cat) = ShowReward(Skin_Type.Clothers, "Cloth_Bat");
         var item = dialog.transform.Find("item");
 
         Assert.Equal("Cloth_Bat", item.GetComponent<Image>().sprite.name);
-        Assert.Equal(250f, item.localScale.x);
+        Assert.Equal(0.5f, item.localScale.x);
         Assert.False(cat.activeSelf);
 
         if (button == null)

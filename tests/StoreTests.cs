@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -122,6 +123,12 @@ public class StoreTests : EngineTest
         return new Vector3(x + 412f, y + 832f, 0f);
     }
 
+    // Points across the card at mask row y, 8 pixels apart.
+    private static Vector3[] Row(float y)
+    {
+        return Enumerable.Range(0, 28).Select(i => Over(20f + 8f * i, y)).ToArray();
+    }
+
     private static void Stroke(EraserTexure eraser, params Vector3[] points)
     {
         Input.mousePosition = points[0];
@@ -156,15 +163,13 @@ public class StoreTests : EngineTest
     {
         Texture2D mask = BuildCard();
         var eraser = Object.FindObjectOfType<EraserTexure>();
-        var sweep = new List<Vector3>();
-        foreach (float y in new[] { 70f, 128f, 186f })
-        {
-            for (float x = 20f; x <= 236f; x += 8f)
-            {
-                sweep.Add(Over(x, y));
-            }
-        }
-        Stroke(eraser, sweep.ToArray());
+        // About half the centre cleared: no pay, and the rest stays covered.
+        Stroke(eraser, Row(128f));
+        Stroke(eraser, Over(128f, 128f), Over(130f, 130f));
+        Assert.Empty(rewards);
+        Assert.Equal(1f, mask.GetPixel(0, 0).a);
+
+        Stroke(eraser, Row(70f).Concat(Row(128f)).Concat(Row(186f)).ToArray());
         Assert.Equal(new[] { 50 }, rewards);
         Assert.Equal(0f, mask.GetPixel(0, 0).a);
         Assert.Equal(0f, mask.GetPixel(255, 255).a);
