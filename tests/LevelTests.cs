@@ -253,14 +253,14 @@ public class LevelTests : EngineTest
         Engine.RunFrames(5);
 
         EventManager.Instance.InvokingEvent(EventsType.BEE_START);
-        Engine.RunFrames(70);
+        Engine.RunFrames(84);
         Body("Bee", beeComes ? Vector3.zero : new Vector3(0, 5)).tag = "Bee";
-        Engine.RunFrames(25);
+        Engine.RunFrames(30);
         Assert.Equal(0, Count(EventsType.GAME_WIN));
-        Engine.RunFrames(55);
+        Engine.RunFrames(42);
 
-        // A bee 1.4 s into the 2 s wait: the win that would come at 2 s is cancelled, the retry
-        // reloads the level at 2.4 s.
+        // A bee 1.4 s into the 2 s wait (frames of 1/60 s): the win that would come at 2 s is
+        // cancelled, the retry reloads the level at about 2.4 s.
         Assert.Equal(beeComes, hive == null);
         Assert.Equal(beeComes ? 0 : 1, Count(EventsType.GAME_WIN));
     }
