@@ -18,5 +18,10 @@ namespace Ads
         {
             ready = value;
         }
+
+        internal static void Reset()
+        {
+            ready = false;
+        }
     }
 }

@@ -36,7 +36,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Destroys every object, kept or not, and sets time, input and tweens back.</summary>
+        /// <summary>Destroys every object, kept or not, and sets time, input, tweens and the other stand-ins back.</summary>
         public static void Reset()
         {
             foreach (GameObject go in Objects.Where(o => o.transform.parent == null).ToList())
@@ -57,6 +57,7 @@ namespace UnityEngine
             DG.Tweening.DOTween.Reset();
             Physics2D.Reset();
             Purchasing.UnityPurchasing.Reset();
+            Ads.RewardedVideo.Reset();
         }
 
         /// <summary>True while a frame runs: a scene load asked for then waits for the frame's end.</summary>
@@ -81,7 +82,7 @@ namespace UnityEngine
             SendToAll("Update");
             RunInvokes();
             RunCoroutines();
-            DG.Tweening.DOTween.Step(Time.deltaTime, Time.unscaledDeltaTime);
+            DG.Tweening.DOTween.Step(Time.deltaTime);
             SendToAll("LateUpdate");
             SendToAll("OnGUI");
             RunDestroys();

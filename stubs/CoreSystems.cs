@@ -2,7 +2,6 @@
 // script attributes. The host (or a test) sets the screen size and a frame's input before running it.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 
 namespace UnityEngine

@@ -443,7 +443,7 @@ namespace DG.Tweening
         }
 
         /// <summary>One frame: dt is the scaled delta time. Tweens made during the step start next frame.</summary>
-        internal static void Step(float dt, float unscaledDt)
+        internal static void Step(float dt)
         {
             foreach (Tween tween in tweens.ToArray())
             {

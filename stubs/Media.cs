@@ -74,8 +74,6 @@ namespace UnityEngine
     {
         private readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         private readonly Dictionary<string, int> integers = new Dictionary<string, int>();
-        [NonSerialized] private int state;
-
         public void SetFloat(string name, float value)
         {
             floats[name] = value;
@@ -100,7 +98,6 @@ namespace UnityEngine
 
         public void Play(int stateNameHash)
         {
-            state = stateNameHash;
         }
     }
 

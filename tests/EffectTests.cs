@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -13,16 +12,6 @@ public class EffectTests : EngineTest
         SetStatic(typeof(Singleton<GameItemBin>), "instance", null);
         SetStatic(typeof(DontDestroyLoader), "isLoaded", false);
         SetStatic(typeof(SingleMono<EditorHint>), "_instance", null);
-    }
-
-    private static void SetStatic(System.Type type, string field, object value)
-    {
-        type.GetField(field, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, value);
-    }
-
-    private static void Set(object target, string field, object value)
-    {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
     }
 
     // An inactive object to give components and fields before it wakes.

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -33,6 +34,18 @@ public abstract class EngineTest : IDisposable
         }
         Application.dataPath = copy;
         return copy;
+    }
+
+    /// <summary>Sets a static field, private ones too: a singleton's instance, to start without it.</summary>
+    protected static void SetStatic(Type type, string field, object value)
+    {
+        type.GetField(field, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).SetValue(null, value);
+    }
+
+    /// <summary>Sets an instance field, private ones too, as a scene's saved values would.</summary>
+    protected static void Set(object target, string field, object value)
+    {
+        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
     }
 
     public virtual void Dispose()

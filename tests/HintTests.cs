@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -31,13 +30,8 @@ public class HintTests : EngineTest
     {
         foreach (Type t in new[] { typeof(Singleton<HintHelper>), typeof(Singleton<UserBehaviour>), typeof(Singleton<GameCtrl>) })
         {
-            t.GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+            SetStatic(t, "instance", null);
         }
-    }
-
-    private static void Set(object target, string field, object value)
-    {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
     }
 
     // Builds the object inactive, sets the serialized fields (name, value pairs), then activates it.

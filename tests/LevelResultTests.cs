@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -11,15 +10,14 @@ public class LevelResultTests : EngineTest
 
     public LevelResultTests()
     {
-        typeof(Singleton<DiamondSystemModel>).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-        typeof(Singleton<UserBehaviour>).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        SetStatic(typeof(Singleton<DiamondSystemModel>), "instance", null);
+        SetStatic(typeof(Singleton<UserBehaviour>), "instance", null);
         Application.logMessageReceived += OnLog;
     }
 
     public override void Dispose()
     {
         Application.logMessageReceived -= OnLog;
-        Ads.RewardedVideo.SetReadyForTest(false);
         base.Dispose();
     }
 

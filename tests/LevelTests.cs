@@ -18,7 +18,7 @@ public class LevelTests : EngineTest
     {
         foreach (Type t in new[] { typeof(Singleton<EventManager>), typeof(Singleton<SaveDateCtrl>), typeof(Singleton<SkinSystemModel>) })
         {
-            t.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            SetStatic(t, "instance", null);
         }
         foreach (EventsType e in Enum.GetValues(typeof(EventsType)))
         {

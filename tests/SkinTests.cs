@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using LitJson;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -16,7 +15,7 @@ public class SkinTests : EngineTest
     {
         foreach (Type t in new[] { typeof(Singleton<SkinSystemModel>), typeof(Singleton<SkinSystemCtrl>), typeof(Singleton<DiamondSystemModel>) })
         {
-            t.GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            SetStatic(t, "instance", null);
         }
         GlobalVariables.PreviousSceneName = string.Empty;
         Application.logMessageReceived += OnLog;
@@ -45,11 +44,6 @@ public class SkinTests : EngineTest
     static SkinSystemCtrl Ctrl => Singleton<SkinSystemCtrl>.Instance;
 
     static double Gems => Singleton<DiamondSystemModel>.Instance.DiamondSystemdata().DiamondNum;
-
-    static void Set(object o, string field, object value)
-    {
-        o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(o, value);
-    }
 
     static GameObject Go(string name, Transform parent, params Type[] types)
     {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.Purchasing;
@@ -14,10 +13,10 @@ public class StoreTests : EngineTest
 
     public StoreTests()
     {
-        typeof(Purchaser).GetField("m_StoreController", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-        typeof(Purchaser).GetField("m_StoreExtensionProvider", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        SetStatic(typeof(Purchaser), "m_StoreController", null);
+        SetStatic(typeof(Purchaser), "m_StoreExtensionProvider", null);
         Purchaser.instance = null;
-        typeof(Singleton<DiamondSystemModel>).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        SetStatic(typeof(Singleton<DiamondSystemModel>), "instance", null);
         Application.logMessageReceived += OnLog;
         Reg.EventDispatcher.AddEventListener<AppEvent<int>>(AppEventType.EVENT_GET_REWARD, OnReward);
     }
