@@ -122,8 +122,8 @@ public class Faucet : MonoBehaviour,IWakeUpHandler
 
     public void OnWakeUp(AppEvent eventData)
     {
-        // This skips the waterYield check in Play, so it can resume pouring even when the supply
-        // is already empty.
-        bl_play = true;
+        // As in Play, an empty supply does not pour again.
+        if (waterYield > 0)
+            bl_play = true;
     }
 }

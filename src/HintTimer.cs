@@ -31,8 +31,8 @@ public class HintTimer {
     /// <param name="sw">Stopwatch.</param>
     public void AddStepTime(Stopwatch sw)
     {
-        // The first step loads the scene's saved config and resets its pause list, discarding
-        // earlier pause times. With no saved file hintData stays null and the next line throws.
+        // The first step loads the scene's saved config, or starts an empty one when the scene has
+        // none, and resets its pause list, discarding earlier pause times.
         if(hintData==null)
         {
             ReadData();
@@ -51,7 +51,12 @@ public class HintTimer {
     public void SaveStepTime()
     {
         _stopWatch.Stop();
-        // If no step was added since the last save, hintData is null here.
+        // With no step added since the last save or scene entry there is nothing to write, and the
+        // saved file is kept.
+        if (hintData == null)
+        {
+            return;
+        }
         string json =  JsonMapper.ToJson(hintData);
 
         string path = Application.dataPath + "/Resources/HintConfig";
@@ -68,6 +73,7 @@ public class HintTimer {
         string json = ReadResroucesFile();
         if (json == null)
         {
+            hintData = new HintConfig();
             return;
         }
         hintData = JsonMapper.ToObject<HintConfig>(json);

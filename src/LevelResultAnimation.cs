@@ -85,15 +85,13 @@ public class LevelResultAnimation
         }
 
         // Loop effects, buttons and gems start only after the last star lands. With zero stars
-        // this runs at once.
+        // this runs at once. The gems show once, from AnimShowCat, after the buttons.
         sequence.OnComplete(() =>
         {
 
             this.ShowLoopEffect();
 
             this.AniEndLogic();
-
-            ShowGemAnimation(view.LevelGem);
         });
 
         sequence.Play();

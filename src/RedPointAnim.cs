@@ -9,16 +9,25 @@ public class RedPointAnim : MonoBehaviour
     private float delayTime = 1;
     [SerializeField]
     private float intervalTime = 1;
+    private Sequence seq;
     private void OnEnable()
     {
         StartCoroutine(PlayButtenAnim());
+    }
+
+    // The pulse loops forever: it ends when the point is disabled or destroyed, and OnEnable starts
+    // a new one.
+    private void OnDisable()
+    {
+        if (seq != null)
+            seq.Kill();
     }
 
     IEnumerator PlayButtenAnim()
     {
         yield return new WaitForSeconds(delayTime);
 
-        var seq = DOTween.Sequence();
+        seq = DOTween.Sequence();
         seq.Append(transform.DOScale(Vector3.one * 1.1f, 0.3f).SetEase(Ease.OutBack));
         seq.Append(transform.DOScale(Vector3.one * 0.97f, 0.2f));
         seq.Append(transform.DOScale(Vector3.one * 1.02f, 0.135f));

@@ -67,6 +67,12 @@ public class RewardItemDialog : BaseDialog
         if (Input.GetKeyDown(KeyCode.Escape) && IsShowing)
         {
             SoundHelper.Button();
+            // The tutorial panel is a separate object and goes with the dialog.
+            if (isHasGuide && tutor)
+            {
+                Destroy(tutor.gameObject);
+                isHasGuide = false;
+            }
             Hide();
         }
     }

@@ -12,7 +12,7 @@ public static class Rigidbody2DExtension {
 
         Collider2D col = body.GetComponent<Collider2D>();
         if (!col) {
-            col = body.gameObject.AddComponent<Collider2D>();
+            col = body.gameObject.AddComponent<BoxCollider2D>();
         }
 
         // Force is applied at the collider's bounds centre, so an off-centre collider also makes
@@ -35,7 +35,7 @@ public static class Rigidbody2DExtension {
 
         Collider2D col = body.GetComponent<Collider2D>();
         if (!col) {
-            col = body.gameObject.AddComponent<Collider2D>();
+            col = body.gameObject.AddComponent<BoxCollider2D>();
         }
 
         Vector2 bodyCenter = col.bounds.center;

@@ -19,7 +19,9 @@ public class SceneInformation : MonoBehaviour
     {
         try
         {
-            UnityEngine.Object.DestroyImmediate(gameObject);
+            // Only a second copy goes; the one Instance loads is kept.
+            if (instance != null && instance != this)
+                UnityEngine.Object.DestroyImmediate(gameObject);
         }
         catch (Exception e)
         {

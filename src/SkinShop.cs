@@ -82,6 +82,8 @@ public class SkinShop : BaseSceneController
                 var j = i;
                 _buttons[i].onClick.AddListener(() =>
                 {
+                    // A click always scrolls, whatever tab scrolling highlighted before it.
+                    notClick = false;
                     ChangeStateBtn(_buttons[j]);
                     SetContentPos(j);
                     // Reported tab numbers are 1-based, so the first tab reports "1".
@@ -113,7 +115,8 @@ public class SkinShop : BaseSceneController
         // 显示高亮字体
         _buttons[id].GetComponentInChildren<Text>().fontSize = 70;
 
-        // A pending notClick makes this one call skip scrolling and only clear the flag.
+        // A pending notClick makes this one call skip scrolling and only clear the flag; a tab
+        // click clears it first.
         if (notClick)
         {
             notClick = false;
@@ -147,8 +150,8 @@ public class SkinShop : BaseSceneController
             if (cur_index != index)
             {
                 cur_index = index;
-                // A tab changed by scrolling sets notClick, so the next SetContentPos call does
-                // not scroll.
+                // A tab changed by scrolling sets notClick; a tab click clears it before its
+                // SetContentPos.
                 notClick = true;
                 ChangeStateBtn(_buttons[cur_index]);
             }

@@ -176,8 +176,8 @@ public class WaterLogic : MonoBase
         }
         else
         {
-            // Entries added with isFlood keep their first mass and are never recomputed.
-            if (dic[o].isFlood == true)
+            // Entries added without isFlood ("Fill") add no mass and are never recomputed.
+            if (dic[o].isFlood == false)
             {
                 return;
             }
@@ -208,6 +208,7 @@ public class WaterLogic : MonoBase
 
     void OnTriggerExit2D(Collider2D other)
     {
+        if ((!other.CompareTag("Line") && !other.CompareTag("Fill")) || other.name.Contains("Segment")) return;
         GameObject o = other.gameObject;
         if (other.CompareTag("Fill"))
         {

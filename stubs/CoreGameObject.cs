@@ -186,6 +186,11 @@ namespace UnityEngine
                 }
                 return transform;
             }
+            if (type.IsAbstract)
+            {
+                Debug.LogError("Cannot add component of type '" + type.Name + "' because it is abstract.");
+                return null;
+            }
             var component = (Component)Activator.CreateInstance(type, true);
             Attach(component);
             (component as MonoBehaviour)?.SyncState();

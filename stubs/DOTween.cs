@@ -562,6 +562,12 @@ namespace DG.Tweening
         {
             return t;
         }
+
+        /// <summary>Stops the tween where it is, without completing it.</summary>
+        public static void Kill(this Tween t)
+        {
+            t.killed = true;
+        }
     }
 
     /// <summary>The shortcuts on the engine's Transform (and DOKill on any component).</summary>

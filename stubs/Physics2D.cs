@@ -220,8 +220,8 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>A collider of no shape of its own: a point at its offset.</summary>
-    public class Collider2D : Behaviour
+    /// <summary>The base of the colliders: abstract, as in the engine, so it cannot be added itself.</summary>
+    public abstract class Collider2D : Behaviour
     {
         public bool isTrigger;
         public Vector2 offset;

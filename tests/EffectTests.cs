@@ -50,6 +50,14 @@ public class EffectTests : EngineTest
         Assert.Equal(Vector3.one, grow.localScale);
         Assert.Equal(Vector3.one, pop.localScale);
         Assert.Equal(Vector3.one, dot.transform.localScale);
+
+        // Hidden, the red point stops pulsing (its next pulse was due at 2.88 s); shown, it starts again.
+        dot.SetActive(false);
+        Engine.RunFrames(60);
+        Assert.Equal(Vector3.one, dot.transform.localScale);
+        dot.SetActive(true);
+        Engine.RunFrames(78);
+        AssertNear(1.1f, dot.transform.localScale.x);
     }
 
     [Fact]
@@ -207,6 +215,11 @@ public class EffectTests : EngineTest
         body.AddExplosionForce(3f, 99f, Vector3.zero, 99f);
         Assert.Equal(new Vector2(6f, 3f), body.velocity);
         Assert.True(body.angularVelocity < 0f);
+        // A body with no collider gets a box one at its centre.
+        var bare = new GameObject("Bare").AddComponent<Rigidbody2D>();
+        bare.transform.position = new Vector3(0f, 2f, 0f);
+        bare.AddExplosionForce(3f, 99f, Vector3.zero, 99f);
+        Assert.Equal(new Vector2(0f, 6f), bare.velocity);
 
         var parent = new GameObject("Cart").AddComponent<Rigidbody2D>();
         var wheel = new GameObject("Wheel").AddComponent<Rigidbody2D>();
@@ -220,7 +233,7 @@ public class EffectTests : EngineTest
         near.transform.position = new Vector3(5f, 0f, 0f);
         var far = new GameObject("Far").AddComponent<Rigidbody2D>();
         far.transform.position = new Vector3(20f, 0f, 0f);
-        foreach (Rigidbody2D b in new[] { body, parent, wheel, near, far })
+        foreach (Rigidbody2D b in new[] { body, bare, parent, wheel, near, far })
         {
             b.gravityScale = 0f;
         }

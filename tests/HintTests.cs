@@ -137,6 +137,18 @@ public class HintTests : EngineTest
     }
 
     [Fact]
+    public void PausesOfASceneWithoutAHintFileAreSavedAndASaveWithNothingNewKeepsThem()
+    {
+        SceneManager.LoadScene("Game6");
+        HintTimer timer = Singleton<HintHelper>.Instance.HintTimer;
+        timer.AddStepTime(new Stopwatch());
+        timer.SaveStepTime();
+        timer.SaveStepTime();
+
+        Assert.Single(Config("Game6").PauseTimes);
+    }
+
+    [Fact]
     public void DrawLineHintSavesItsLinesAndShowsAFadingMessage()
     {
         SceneManager.LoadScene("Game7");
@@ -150,7 +162,13 @@ public class HintTests : EngineTest
         }
         var hint = lines[0].gameObject.AddComponent<DrawLineHint>();
         hint.LineList = lines;
+        // The message's own Awake must not try to destroy it (the engine refuses, with an error).
+        var errors = new List<string>();
+        Application.LogCallback onLog = (m, s, t) => { if (t == LogType.Error) errors.Add(m); };
+        Application.logMessageReceived += onLog;
         hint.Save();
+        Application.logMessageReceived -= onLog;
+        Assert.Empty(errors);
 
         HintConfig saved = Config("Game7");
         Assert.Equal(new[] { 2, 3 }, saved.HintLines.Select(l => l.Points.Count));

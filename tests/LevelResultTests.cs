@@ -84,6 +84,13 @@ public class LevelResultTests : EngineTest
         Assert.Equal(3, dialog.DialogContext.lastStarNum);
         Assert.False(dialog.GemReward.gameObject.activeSelf);
         Assert.Equal(40d, Gems);
+
+        // The gems won show once, after the buttons: not yet when the one star has landed (0.4 s).
+        dialog = ShowResult(0, 1);
+        Engine.RunFrames(40);
+        Assert.False(dialog.GemReward.gameObject.activeSelf);
+        Engine.RunFrames(20);
+        Assert.True(dialog.GemReward.gameObject.activeSelf);
     }
 
     [Fact]

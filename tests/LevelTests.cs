@@ -95,6 +95,10 @@ public class LevelTests : EngineTest
 
         Assert.Equal("SSBSS", string.Concat(Enumerable.Range(1, 5).Select(i => faucet.transform.GetChild(i).name[0])));
         Assert.Equal(6, faucet.transform.childCount);
+        // A wake-up once the supply is out pours nothing more.
+        Reg.EventDispatcher.DispatchEvent(AppEventType.WAKE_UP_GAME);
+        Engine.RunFrames(60);
+        Assert.Equal(6, faucet.transform.childCount);
     }
 
     [Fact]
@@ -143,8 +147,13 @@ public class LevelTests : EngineTest
         Assert.Equal(0.1f, water.transform.position.y, 3);
     }
 
-    [Fact]
-    public void WaterLevelRisesByTheMassOfABodyInItsTrigger()
+    // A drawn line counts by the corners of its polygon under the level (none of its area while
+    // its top stays above the water); a fill adds no mass.
+    [Theory]
+    [InlineData("Line", 0.5f, 1.2f, 1.25f)]
+    [InlineData("Line", 1f, 1f, 1.01f)]
+    [InlineData("Fill", 0.5f, 1f, 1.01f)]
+    public void WaterLevelRisesByTheMassOfABodyInItsTrigger(string tag, float halfHeight, float min, float max)
     {
         var tank = Obj("Tank");
         var mass = Obj("Mass", Vector3.zero, tank.transform, typeof(Rigidbody2D), typeof(PolygonCollider2D));
@@ -156,11 +165,15 @@ public class LevelTests : EngineTest
 
         Engine.RunFrames(60);
         Assert.Equal(1f, tank.transform.localScale.y);
-        Body("Line", new Vector3(0, 0.5f)).tag = "Line";
+        var shape = Obj("Shape", new Vector3(0, 0.5f), null);
+        var part = Obj(tag, new Vector3(0, 0.5f), shape.transform, typeof(Rigidbody2D), typeof(PolygonCollider2D));
+        part.tag = tag;
+        part.GetComponent<PolygonCollider2D>().points = new[] { new Vector2(-0.5f, -0.5f), new Vector2(0.5f, -0.5f), new Vector2(0.5f, halfHeight), new Vector2(-0.5f, halfHeight) };
+        On(shape, part);
         Engine.RunFrames(600);
 
-        Assert.InRange(tank.transform.localScale.y, 1.2f, 1.25f);
-        Assert.Equal(1, Count(EventsType.TARGET_FINISH));
+        Assert.InRange(tank.transform.localScale.y, min, max);
+        Assert.Equal(max > 1.2f ? 1 : 0, Count(EventsType.TARGET_FINISH));
     }
 
     // J11

@@ -238,9 +238,19 @@ public class SkinTests : EngineTest
         tabs[2].onClick.Invoke();
         Engine.RunFrames(30);
 
-        Assert.Equal(3000f, shop.transform.Find("Content").GetComponent<RectTransform>().anchoredPosition.y, 2);
+        var content = shop.transform.Find("Content").GetComponent<RectTransform>();
+        Assert.Equal(3000f, content.anchoredPosition.y, 2);
         Assert.Equal(new[] { 54, 14, 70, 14 }, tabs.Select(b => b.GetComponentInChildren<Text>().fontSize));
         Assert.Equal("use_btn", tabs[2].image.sprite.name);
+
+        // A drag back to the second section highlights its tab; a tab click then still scrolls.
+        Input.mousePosition = new Vector3(540, 960);
+        content.anchoredPosition = new Vector2(0, 1500);
+        Engine.RunFrames(1);
+        Assert.Equal("use_btn", tabs[1].image.sprite.name);
+        tabs[3].onClick.Invoke();
+        Engine.RunFrames(30);
+        Assert.Equal(4500f, content.anchoredPosition.y, 2);
     }
 
     [Theory]
@@ -353,8 +363,10 @@ public class SkinTests : EngineTest
         Assert.True(cat.activeSelf);
     }
 
-    [Fact]
-    public void TheFirstRewardShowsAGuideHandAfterASecondAndOnlyTheRewardButtonWorks()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void TheFirstRewardShowsAGuideHandAfterASecondAndOnlyTheRewardButtonWorks(bool escape)
     {
         var (dialog, _) = ShowReward(Skin_Type.Hats, "Hat_Cook");
         var reward = Part<Button>(dialog.transform, "reward_btn");
@@ -371,12 +383,20 @@ public class SkinTests : EngineTest
         Assert.True(reward.enabled);
         Assert.False(back.enabled);
 
-        reward.onClick.Invoke();
+        // Escape closes the dialog without equipping; the hand goes with it either way.
+        if (escape)
+        {
+            Input.PressKey(KeyCode.Escape);
+        }
+        else
+        {
+            reward.onClick.Invoke();
+        }
         Engine.RunFrames(1);
 
         Assert.False(tutor);
         Assert.False(dialog);
-        Assert.Equal(CatHatsType.Hat_Cook, Model.SkinData.CatHats);
+        Assert.Equal(escape ? CatHatsType.Common : CatHatsType.Hat_Cook, Model.SkinData.CatHats);
     }
 
     [Fact]
