@@ -11,7 +11,7 @@ public class BackGroundCtrl : MonoBehaviour
             background.sprite = Singleton<GameCtrl>.Instance.TextureConfig.BackGroundTextrue;
         }
         // Screenshot capture wins over the configured artwork, leaving the image blank.
-        if(CaptureScreenshot.isRunning)
+        if(CaptureScreenshot.isRunning && background)
         {
             background.sprite = null;
         }

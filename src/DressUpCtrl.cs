@@ -197,6 +197,7 @@ public class DressUpCtrl : MonoBehaviour
                     {
                         GameObject bacGo = new GameObject();
                         SpriteRenderer bacSr = Instantiate(bacGo,_BackType.gameObject.transform).AddComponent<SpriteRenderer>();
+                        Destroy(bacGo);
                         if (i == 0)
                         {
                             bacSr.gameObject.transform.localPosition = new Vector3(-1.6f, -0.7f, 0);
@@ -256,6 +257,7 @@ public class DressUpCtrl : MonoBehaviour
         {
             GameObject bacGo = new GameObject();
             SpriteRenderer bacSr = Instantiate(bacGo, _BackType.gameObject.transform).AddComponent<SpriteRenderer>();
+            Destroy(bacGo);
             bacSr.gameObject.transform.localPosition = poses[i];
             bacSr.gameObject.name = "_dressUp._BackType" + i;
             bacSr.sprite = GetClothSprite(_dressUp._BackType);

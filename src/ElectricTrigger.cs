@@ -85,6 +85,7 @@ public class ElectricTrigger : MonoBehaviour {
                 // Bounds width 1 gives UpRatio 0.09, so the box is 9% wider. Width 10 gives about
                 // 0.035, so about 3.5% wider.
                 tmpb2d.size = new Vector2(b2d.size.x * (1 + UpRatio(b2d.bounds.size.x)), b2d.size.y * (1 + UpRatio(b2d.bounds.size.y)));
+                tmpb2d.offset = b2d.offset;
                 tmpb2d.isTrigger = true;
                 tmpb2d.transform.localScale = Vector3.one;
                 break;
@@ -95,6 +96,7 @@ public class ElectricTrigger : MonoBehaviour {
                 CircleCollider2D c2d = (CircleCollider2D)t_c;
                 // The circle grows using the x extent only.
                 tmpc2d.radius = c2d.radius * (1 + UpRatio(c2d.bounds.size.x));
+                tmpc2d.offset = c2d.offset;
                 tmpc2d.isTrigger = true;
                 tmpc2d.transform.localScale = Vector3.one;
                 break;

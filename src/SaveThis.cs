@@ -26,9 +26,11 @@ public class SaveThis : MonoBase
     {
         
         try {
-            // Removes by name, so destroying either of two same-named objects removes the shared
-            // entry.
-            Singleton<GameItemBin>.Instance.GameItemMonoDic.Remove(_name);
+            // Removes the entry only if it is this object's, not that of an earlier one of the
+            // same name.
+            GameObject registered;
+            if (Singleton<GameItemBin>.Instance.GameItemMonoDic.TryGetValue(_name, out registered) && registered == gameObject)
+                Singleton<GameItemBin>.Instance.GameItemMonoDic.Remove(_name);
         }
         catch (Exception e)
         {

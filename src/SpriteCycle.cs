@@ -18,10 +18,12 @@ public class SpriteCycle : MonoBehaviour
         set
         {
             // Work in unscaled local units so the scroll distance matches the world distance at
-            // any localScale.x; a scale of zero or less is left undivided.
+            // any localScale.x; a scale of zero or less is left undivided. The getter returns the
+            // value as set.
             float scale = transform.localScale.x;
             mPosition = value;
-            if (scale > 0) mPosition /= scale;
+            float unscaled = value;
+            if (scale > 0) unscaled /= scale;
             Vector3 localPos = Vector3.zero;
             // Sprites are laid end to end from the origin, and totalWidth is the length of one
             // full cycle.
@@ -36,10 +38,10 @@ public class SpriteCycle : MonoBehaviour
                     totalWidth += spriteRenderer.sprite.bounds.size.x;
                 }
             }
-            // C# % keeps the sign of mPosition, so offsetX lies strictly between -totalWidth and
+            // C# % keeps the sign of unscaled, so offsetX lies strictly between -totalWidth and
             // totalWidth. Example: widths 2 and 2 give totalWidth 4; position 5 gives offsetX 1
             // and x values 1 and 3.
-            float offsetX = mPosition % totalWidth;    //矫正取余数的情况
+            float offsetX = unscaled % totalWidth;    //矫正取余数的情况
             for (int i = 0; i < spriteRenderers.Count; i++)
             {
                 SpriteRenderer spriteRenderer = spriteRenderers[i];

@@ -41,9 +41,9 @@ public class WaterManager : MonoBehaviour {
                 high += 1.2f / (15f + high);
                 this.transform.DOMove(new Vector3(this.transform.position.x, high, this.transform.position.z), 2).OnComplete(() =>
                 {
-                    // Checked only after the 2 second tween ends; the level is then set so
-                    // high+localhigh equals winValue.
-                    if (high + localhigh > winValue)
+                    // Checked only after the 2 second tween ends, and won once; the level is then
+                    // set so high+localhigh equals winValue.
+                    if (!bl_Win && high + localhigh > winValue)
                     {
                         bl_Win = true;
                         this.transform.DOMove(new Vector3(this.transform.position.x, winValue - localhigh, this.transform.position.z), 3);
