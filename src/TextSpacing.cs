@@ -20,20 +20,19 @@ public class TextSpacing : BaseMeshEffect {
 		var vertexs = new System.Collections.Generic.List<UIVertex>();
 		vh.GetUIVertexStream(vertexs);
 
-		var currentVertCount = vh.currentIndexCount;//顶点位置顺序
 		var lines = _text.text.Split(new[] { '\n' });
-		var lineIndexes = new Line1[lines.Length];
+		var lineIndexes = new Line[lines.Length];
 		
 		for (var row = 0; row < lineIndexes.Length; ++row) {
 			//以行为单位 起始字符后第一个点 行字符长度
 			if (row == 0) {
-				lineIndexes[row] = new Line1(0, lines[row].Length + 1);
+				lineIndexes[row] = new Line(0, lines[row].Length + 1);
 			}
 			else if (row > 0 && row < lineIndexes.Length - 1) {
-				lineIndexes[row] = new Line1(lineIndexes[row - 1].EndVertexIndex + 1, lines[row].Length + 1);
+				lineIndexes[row] = new Line(lineIndexes[row - 1].EndVertexIndex + 1, lines[row].Length + 1);
 			}
 			else {
-				lineIndexes[row] = new Line1(lineIndexes[row - 1].EndVertexIndex + 1, lines[row].Length);
+				lineIndexes[row] = new Line(lineIndexes[row - 1].EndVertexIndex + 1, lines[row].Length);
 			}
 		}
 		

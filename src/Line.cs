@@ -2,12 +2,12 @@
 /// One line of a Text's vertex stream: its characters take six stream vertices each (two
 /// triangles), from StartVertexIndex to EndVertexIndex.
 /// </summary>
-public class Line1
+public class Line
 {
     public int StartVertexIndex { get; private set; }
     public int EndVertexIndex { get; private set; }
 
-    public Line1(int startVertexIndex, int length)
+    public Line(int startVertexIndex, int length)
     {
         StartVertexIndex = startVertexIndex;
         EndVertexIndex = startVertexIndex + length * 6 - 1;
