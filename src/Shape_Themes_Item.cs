@@ -27,13 +27,13 @@ public class Shape_Themes_Item : SkinItemBase
         ItemData = Singleton<SkinSystemModel>.Instance.SkinData.Skin_Theme.Find(p => p.ID == (int)_fillType);
         if (ItemData != null)
         {
-            if (ItemData.State == 1 || ItemData.State == 2)
+            if (ItemData.State == (int)SkinItemState.Active || ItemData.State == (int)SkinItemState.TimeLimit)
             {
                 ChangeUIComponent();
 
                 base.ToggleOnClickEvent(Singleton<SkinSystemModel>.Instance.SkinData.BlockFill == _fillType);  //设置选中
 
-                if (ItemData.State == 2) //设置倒计时
+                if (ItemData.State == (int)SkinItemState.TimeLimit) //设置倒计时
                 {
                     ShowCountdown();
                 }
@@ -63,14 +63,14 @@ public class Shape_Themes_Item : SkinItemBase
     {
         base.AddLocalData();
         // Assumes the theme entry exists; Find returning null would throw here.
-        Singleton<SkinSystemModel>.Instance.SkinData.Skin_Theme.Find(p => p.ID == (int)_fillType).State = 1; //已完成
+        Singleton<SkinSystemModel>.Instance.SkinData.Skin_Theme.Find(p => p.ID == (int)_fillType).State = (int)SkinItemState.Active; //已完成
     }
 
     protected override void TimeLimitEndLogic()
     {
         base.TimeLimitEndLogic();
         //纹理还原普通的蜡笔
-        Singleton<SkinSystemModel>.Instance.GetSkinItem(Skin_Type.Themes, (int)_fillType).State = 0;
+        Singleton<SkinSystemModel>.Instance.GetSkinItem(Skin_Type.Themes, (int)_fillType).State = (int)SkinItemState.Lock;
         Singleton<SkinSystemModel>.Instance.SkinData.BlockFill = BlockFillType.Common;
     }
 }

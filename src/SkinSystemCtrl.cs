@@ -40,7 +40,7 @@ public class SkinSystemCtrl : Singleton<SkinSystemCtrl>
                 Skin_Item_Data skin = new Skin_Item_Data
                 {
                     ID = _catClothersList[i].id,
-                    State = (i == 0) ? 1 : 0
+                    State = (i == 0) ? (int)SkinItemState.Active : (int)SkinItemState.Lock
                 };
                 _data.Skin_Clothers.Add(skin);
             }
@@ -52,7 +52,7 @@ public class SkinSystemCtrl : Singleton<SkinSystemCtrl>
                 Skin_Item_Data skin = new Skin_Item_Data
                 {
                     ID = _catHatsList[i].id,
-                    State = (i == 0) ? 1 : 0
+                    State = (i == 0) ? (int)SkinItemState.Active : (int)SkinItemState.Lock
                 };
                 _data.Skin_Hats.Add(skin);
             }
@@ -64,7 +64,7 @@ public class SkinSystemCtrl : Singleton<SkinSystemCtrl>
                 Skin_Item_Data skin = new Skin_Item_Data
                 {
                     ID = _themesList[i].id,
-                    State = (i == 0) ? 1 : 0
+                    State = (i == 0) ? (int)SkinItemState.Active : (int)SkinItemState.Lock
                 };
                 _data.Skin_Theme.Add(skin);
             }
@@ -76,7 +76,7 @@ public class SkinSystemCtrl : Singleton<SkinSystemCtrl>
                 Skin_Item_Data skin = new Skin_Item_Data
                 {
                     ID = _traceses[i].id,
-                    State = (i == 0) ? 1 : 0
+                    State = (i == 0) ? (int)SkinItemState.Active : (int)SkinItemState.Lock
                 };
                 _data.Skin_Traces.Add(skin);
             }
@@ -93,7 +93,7 @@ public class SkinSystemCtrl : Singleton<SkinSystemCtrl>
         // Only the equipped item in each category is checked. A trial item that is not equipped
         // keeps State 2.
         var _item = model.GetSkinItem(Skin_Type.Hats, (int)model.SkinData.CatHats);
-        if (_item.State == 2)
+        if (_item.State == (int)SkinItemState.TimeLimit)
         {
             // Get_Time is written and parsed in the current culture's date format.
             DateTime _getTime = DateTime.Parse(_item.Get_Time);
@@ -102,41 +102,41 @@ public class SkinSystemCtrl : Singleton<SkinSystemCtrl>
             // next day on.
             if (_nowTime.CompareTo(_getTime.AddDays(1)) >= 0)
             {
-                _item.State = 0;
+                _item.State = (int)SkinItemState.Lock;
                 // On expiry the category falls back to Common.
                 model.SkinData.CatHats = CatHatsType.Common;
             }
         }
         _item = model.GetSkinItem(Skin_Type.Clothers, (int)model.SkinData.CatClothers);
-        if (_item.State == 2)
+        if (_item.State == (int)SkinItemState.TimeLimit)
         {
             DateTime _getTime = DateTime.Parse(_item.Get_Time);
             DateTime _nowTime = DateTime.Now;
             if (_nowTime.CompareTo(_getTime.AddDays(1)) >= 0)
             {
-                _item.State = 0;
+                _item.State = (int)SkinItemState.Lock;
                 model.SkinData.CatClothers = CatClothersType.Common;
             }
         }
         _item = model.GetSkinItem(Skin_Type.Themes, (int)model.SkinData.BlockFill);
-        if (_item.State == 2)
+        if (_item.State == (int)SkinItemState.TimeLimit)
         {
             DateTime _getTime = DateTime.Parse(_item.Get_Time);
             DateTime _nowTime = DateTime.Now;
             if (_nowTime.CompareTo(_getTime.AddDays(1)) >= 0)
             {
-                _item.State = 0;
+                _item.State = (int)SkinItemState.Lock;
                 model.SkinData.BlockFill = BlockFillType.Common;
             }
         }
         _item = model.GetSkinItem(Skin_Type.Traces, (int)model.SkinData.Traces);
-        if (_item.State == 2)
+        if (_item.State == (int)SkinItemState.TimeLimit)
         {
             DateTime _getTime = DateTime.Parse(_item.Get_Time);
             DateTime _nowTime = DateTime.Now;
             if (_nowTime.CompareTo(_getTime.AddDays(1)) >= 0)
             {
-                _item.State = 0;
+                _item.State = (int)SkinItemState.Lock;
                 model.SkinData.Traces = TraceType.Common;
             }
         }
@@ -152,7 +152,7 @@ public class SkinSystemCtrl : Singleton<SkinSystemCtrl>
             for (int i = 0; i < skinHats.Count; i++)
             {
                 var item = model.SkinData.Skin_Hats.Find(p => p.ID == skinHats[i]);
-                item.State = 1;
+                item.State = (int)SkinItemState.Active;
             }
         }
 
@@ -162,7 +162,7 @@ public class SkinSystemCtrl : Singleton<SkinSystemCtrl>
             for (int i = 0; i < skinClothers.Count; i++)
             {
                 var item = model.SkinData.Skin_Clothers.Find(p => p.ID == skinClothers[i]);
-                item.State = 1;
+                item.State = (int)SkinItemState.Active;
             }
         }
 
@@ -173,7 +173,7 @@ public class SkinSystemCtrl : Singleton<SkinSystemCtrl>
             for (int i = 0; i < blockfill.Count; i++)
             {
                 var item = model.SkinData.Skin_Theme.Find(p => p.ID == blockfill[i]);
-                item.State = 1;
+                item.State = (int)SkinItemState.Active;
             }
         }
 
@@ -184,7 +184,7 @@ public class SkinSystemCtrl : Singleton<SkinSystemCtrl>
             for (int i = 0; i < traceses.Count; i++)
             {
                 var item = model.SkinData.Skin_Traces.Find(p => p.ID == traceses[i]);
-                item.State = 1;
+                item.State = (int)SkinItemState.Active;
             }
         }
         blockfill = null;
@@ -205,29 +205,25 @@ public class SkinSystemCtrl : Singleton<SkinSystemCtrl>
         switch (type)
         {
             case Skin_Type.Hats:
-                var _hats = Singleton<SkinSystemModel>.Instance.SkinData;
-                var item = _hats.Skin_Hats.Find(p => p.ID == id);
-                item.State = 2;
+                var item = Singleton<SkinSystemModel>.Instance.SkinData.Skin_Hats.Find(p => p.ID == id);
+                item.State = (int)SkinItemState.TimeLimit;
                 item.Get_Time = DateTime.Now.ToString();
 
                 break;
             case Skin_Type.Clothers:
-                var _clothers = Singleton<SkinSystemModel>.Instance.SkinData;
-                var item2 = _clothers.Skin_Clothers.Find(p => p.ID == id);
-                item2.State = 2;
-                item2.Get_Time = DateTime.Now.ToString();
+                var clothersItem = Singleton<SkinSystemModel>.Instance.SkinData.Skin_Clothers.Find(p => p.ID == id);
+                clothersItem.State = (int)SkinItemState.TimeLimit;
+                clothersItem.Get_Time = DateTime.Now.ToString();
                 break;
             case Skin_Type.Themes:
-                var _theme = Singleton<SkinSystemModel>.Instance.SkinData;
-                var item3 = _theme.Skin_Theme.Find(p => p.ID == id);
-                item3.State = 2;
-                item3.Get_Time = DateTime.Now.ToString();
+                var themeItem = Singleton<SkinSystemModel>.Instance.SkinData.Skin_Theme.Find(p => p.ID == id);
+                themeItem.State = (int)SkinItemState.TimeLimit;
+                themeItem.Get_Time = DateTime.Now.ToString();
                 break;
             case Skin_Type.Traces:
-                var _trace = Singleton<SkinSystemModel>.Instance.SkinData;
-                var item4 = _trace.Skin_Traces.Find(p => p.ID == id);
-                item4.State = 2;
-                item4.Get_Time = DateTime.Now.ToString();
+                var traceItem = Singleton<SkinSystemModel>.Instance.SkinData.Skin_Traces.Find(p => p.ID == id);
+                traceItem.State = (int)SkinItemState.TimeLimit;
+                traceItem.Get_Time = DateTime.Now.ToString();
                 break;
             default:
                 break;

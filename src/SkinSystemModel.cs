@@ -182,13 +182,13 @@ public class SkinSystemModel : Singleton<SkinSystemModel>
     }
     public bool IsHasOther_Hats()
     {
-        return SkinData.Skin_Hats.FindAll(p => p.State == 0).Count > 0;
+        return SkinData.Skin_Hats.FindAll(p => p.State == (int)SkinItemState.Lock).Count > 0;
     }
     public Random_Skin_Data Hats_Random_Item()
     {
         // Only items whose State is 0 are candidates; an empty result means nothing is left to
         // offer.
-        List<Skin_Item_Data> skin_Hats = SkinData.Skin_Hats.FindAll(p => p.State == 0);
+        List<Skin_Item_Data> skin_Hats = SkinData.Skin_Hats.FindAll(p => p.State == (int)SkinItemState.Lock);
 
         if (skin_Hats.Count == 0)
         {
@@ -215,11 +215,11 @@ public class SkinSystemModel : Singleton<SkinSystemModel>
 
     public bool IsHasOther_Clothers()
     {
-        return SkinData.Skin_Clothers.FindAll(p => p.State == 0).Count > 0;
+        return SkinData.Skin_Clothers.FindAll(p => p.State == (int)SkinItemState.Lock).Count > 0;
     }
     public Random_Skin_Data Clothers_Random_Item()
     {
-        List<Skin_Item_Data> skin_Clothers = SkinData.Skin_Clothers.FindAll(p => p.State == 0);
+        List<Skin_Item_Data> skin_Clothers = SkinData.Skin_Clothers.FindAll(p => p.State == (int)SkinItemState.Lock);
 
         if (skin_Clothers.Count == 0)
         {
@@ -245,12 +245,12 @@ public class SkinSystemModel : Singleton<SkinSystemModel>
 
     public bool IsHasOther_Themes()
     {
-        return SkinData.Skin_Theme.FindAll(p => p.State == 0).Count > 0;
+        return SkinData.Skin_Theme.FindAll(p => p.State == (int)SkinItemState.Lock).Count > 0;
     }
     public Random_Skin_Data Themes_Random_Item()
     {
 
-        List<Skin_Item_Data> skin_Theme = SkinData.Skin_Theme.FindAll(p => p.State == 0);
+        List<Skin_Item_Data> skin_Theme = SkinData.Skin_Theme.FindAll(p => p.State == (int)SkinItemState.Lock);
         if (skin_Theme.Count == 0)
         {
             return null;
@@ -273,11 +273,11 @@ public class SkinSystemModel : Singleton<SkinSystemModel>
     }
     public bool IsHasOther_Traceses()
     {
-        return SkinData.Skin_Traces.FindAll(p => p.State == 0).Count > 0;
+        return SkinData.Skin_Traces.FindAll(p => p.State == (int)SkinItemState.Lock).Count > 0;
     }
     public Random_Skin_Data Traceses_Random_Item()
     {
-        List<Skin_Item_Data> skin_Traceses = SkinData.Skin_Traces.FindAll(p => p.State == 0);
+        List<Skin_Item_Data> skin_Traceses = SkinData.Skin_Traces.FindAll(p => p.State == (int)SkinItemState.Lock);
         if (skin_Traceses.Count == 0)
         {
             return null;
