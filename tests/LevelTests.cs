@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Level mechanics (J10..J15), each in a small level built as its scene holds it (no gravity).
+/// Level mechanics, each in a small level built as its scene holds it (no gravity).
 /// </summary>
 public class LevelTests : EngineTest
 {
@@ -77,7 +77,7 @@ public class LevelTests : EngineTest
 
     private static Rigidbody2D Rb(GameObject go) => go.GetComponent<Rigidbody2D>();
 
-    // J10
+    // Water puzzles
     private static GameObject Pour(string name, Type type, Transform parent, int yield)
     {
         var go = Obj(name, Vector3.zero, parent, type);
@@ -176,7 +176,7 @@ public class LevelTests : EngineTest
         Assert.Equal(max > 1.2f ? 1 : 0, Count(EventsType.TARGET_FINISH));
     }
 
-    // J11
+    // Electric hazards
     private static GameObject Axle(Vector3 pos, float force, int dir)
     {
         var axle = Set(Obj("Axle", pos, null, typeof(Rigidbody2D), typeof(RotationAxis)), "force", force, "dir", dir);
@@ -232,7 +232,7 @@ public class LevelTests : EngineTest
         Assert.Equal(60f, Rb(axle).angularVelocity);
     }
 
-    // J12
+    // Level goals
     [Theory]
     [InlineData(typeof(Scorpion))]
     [InlineData(typeof(Vulture))]
@@ -319,7 +319,7 @@ public class LevelTests : EngineTest
         Assert.True(star == null);
     }
 
-    // J13
+    // Movers and portals
     [Fact]
     public void TranslatorsTurnAtTheirLimitsAndRopeHeadsFollow()
     {
@@ -381,7 +381,7 @@ public class LevelTests : EngineTest
         Assert.InRange(player.transform.position.y, 0.3f, 1);
     }
 
-    // J14
+    // Screen fitting
     [Theory]
     [InlineData(1080, 1920, 9.6f, 9.6f, false)]
     [InlineData(1536, 2048, 7.2f, 9.6f, true)]
@@ -411,7 +411,7 @@ public class LevelTests : EngineTest
         Assert.Equal(pad ? 1f : 0.5f, dialog.GetComponent<CanvasScaler>().matchWidthOrHeight);
     }
 
-    // J15
+    // Chapter art and level select
     [Fact]
     public void ChapterSeventeenShowsTheDesertArtAndTheLineColourFollowsTheFill()
     {
