@@ -15,15 +15,15 @@ public class DialogUtil : MonoSingleton<DialogUtil>
     {
         get
         {
-            int num = 0;
+            int count = 0;
             foreach (Object obj in FindObjectsOfType(typeof(BaseDialog)))
             {
                 if (((BaseDialog)obj).IsShowing)
                 {
-                    num++;
+                    count++;
                 }
             }
-            return num;
+            return count;
         }
     }
 

@@ -16,9 +16,9 @@ public class DontDestroyLoader : MonoBehaviour {
         isLoaded = true;
         foreach (var item in prefabs)
         {
-            var n = Instantiate(item);
-            n.name = item.name;
-            DontDestroyOnLoad(n);
+            var instance = Instantiate(item);
+            instance.name = item.name;
+            DontDestroyOnLoad(instance);
         }
     }
 

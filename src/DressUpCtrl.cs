@@ -49,22 +49,22 @@ public class DressUpCtrl : MonoBehaviour
     /// </summary>
     private void ReadData()
     {
-        string hatJsonList = Singleton<SkinSystemModel>.Instance.SkinData.CatHats.ToString();
-        string cloterJsonList = Singleton<SkinSystemModel>.Instance.SkinData.CatClothers.ToString();
+        string hatName = Singleton<SkinSystemModel>.Instance.SkinData.CatHats.ToString();
+        string clothName = Singleton<SkinSystemModel>.Instance.SkinData.CatClothers.ToString();
         // Every slot starts as an empty string, so a slot that SetValue leaves alone is skipped in
         // DressUpProp and keeps its scene sprite.
         _dressUp = new DressUp(string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
 
-        _dressUp.SetValue(hatJsonList, cloterJsonList);
+        _dressUp.SetValue(hatName, clothName);
     }
 
     private void ReadData(bool mainMenuScene)
     {
-        string hatJsonList = Singleton<SkinSystemModel>.Instance.SkinData.CatHats.ToString();
-        string cloterJsonList = Singleton<SkinSystemModel>.Instance.SkinData.CatClothers.ToString();
+        string hatName = Singleton<SkinSystemModel>.Instance.SkinData.CatHats.ToString();
+        string clothName = Singleton<SkinSystemModel>.Instance.SkinData.CatClothers.ToString();
         _dressUp = new DressUp(string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, string.Empty);
 
-        _dressUp.SetValue(hatJsonList, cloterJsonList);
+        _dressUp.SetValue(hatName, clothName);
 
         // Applied to the neck renderer at the end of DressUpProp.
         _dressUp.NeckRotate = -90;

@@ -13,8 +13,8 @@ public class HeightFit : MonoBase
         {
            // Keeps the height and sets width to height times the screen aspect; for example, at
            // 1920x1080 and height 600, width becomes about 1067.
-           float w = Screen.width / (float)Screen.height;
-            currRect.sizeDelta = new Vector2(w*currRect.sizeDelta.y,currRect.sizeDelta.y);
+           float aspect = Screen.width / (float)Screen.height;
+            currRect.sizeDelta = new Vector2(aspect*currRect.sizeDelta.y,currRect.sizeDelta.y);
 
         }
     }

@@ -5,7 +5,7 @@ public class ResizeCamera : MonoBehaviour
     void Awake()
     {
         float WidthHeight = 9f / 16;
-        float scale = (float)Screen.width / (float)Screen.height;
+        float scale = (float)Screen.width / Screen.height;
         var camera = GetComponent<Camera>();
         if (ScreenHelper.isPad())
         {

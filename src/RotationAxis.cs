@@ -30,9 +30,9 @@ public class RotationAxis : ElectricBase, IJoint{
         // In the level Game121 the trigger made during binding is turned off.
         if(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name.Equals("Game121"))
         {
-            var z = this.gameObject.Find<GameObject>("ElectricTrigger");
-            print(z.name);
-            z.SetActive(false);
+            var electricTrigger = this.gameObject.Find<GameObject>("ElectricTrigger");
+            print(electricTrigger.name);
+            electricTrigger.SetActive(false);
         }
     }
     

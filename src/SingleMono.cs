@@ -31,14 +31,14 @@ public class SingleMono<T> : MonoBehaviour where T : MonoBehaviour
                 {
                     // With none in the scene, a new object named after T is created under a shared
                     // "Manager" root, which is itself created if missing.
-                    GameObject sigleton = GameObject.Find("Manager");
-                    if (sigleton == null)
+                    GameObject managerRoot = GameObject.Find("Manager");
+                    if (managerRoot == null)
                     {
-                        sigleton = new GameObject("Manager");
+                        managerRoot = new GameObject("Manager");
                     }
 
                     GameObject obj = new GameObject(typeof(T).ToString());
-                    obj.transform.SetParent(sigleton.transform);
+                    obj.transform.SetParent(managerRoot.transform);
                     obj.AddComponent<T>();
                     _instance = obj.GetComponent<T>();
                 }

@@ -37,7 +37,7 @@ public class SkinShop : BaseSceneController
     private float offectSpeed = 0.3f;
 
 
-    List<float> list = new List<float>();
+    List<float> sectionOffsets = new List<float>();
     bool notClick;
 
     int index = 0;
@@ -57,15 +57,15 @@ public class SkinShop : BaseSceneController
     {
         mate = GetComponent<Image>().material;
 
-        // Section offsets are read after a 0.2 s delay. Until the timer fires, list stays empty
-        // and Update tracks no section.
+        // Section offsets are read after a 0.2 s delay. Until the timer fires, sectionOffsets stays
+        // empty and Update tracks no section.
         Timer.Schedule(0.2f, () =>
         {
             for (int i = 0; i < Content_Rect.childCount; i++)
             {
                 // Stores each section's negated y, which is the Content_Rect y that SetContentPos
                 // scrolls to for that section.
-                list.Add(-Content_Rect.GetChild(i).GetComponent<RectTransform>().anchoredPosition.y);
+                sectionOffsets.Add(-Content_Rect.GetChild(i).GetComponent<RectTransform>().anchoredPosition.y);
             }
         }, this);
         // Opening the shop clears the flag that Save_LimitedTime_Skin sets.
@@ -140,11 +140,11 @@ public class SkinShop : BaseSceneController
         // Scroll tracking is skipped while the pointer is in the bottom tenth of the screen.
         if (Input.mousePosition.y > Screen.height * 0.1f)
         {
-            for (int i = 0; i < list.Count; i++)
+            for (int i = 0; i < sectionOffsets.Count; i++)
             {
                 // Picks the last section whose offset, less half the screen height, is below the
                 // current scroll. With no sections, index keeps its last value.
-                if (Content_Rect.anchoredPosition.y <= (list[i] - Screen.height * 0.5f)) break;
+                if (Content_Rect.anchoredPosition.y <= (sectionOffsets[i] - Screen.height * 0.5f)) break;
                 index = i;
             }
             if (cur_index != index)
@@ -182,11 +182,11 @@ public class SkinShop : BaseSceneController
             g.transform.SetParent(Cat_Hats, false);
         }
 
-        var _cat = Singleton<SkinSystemModel>.Instance.Config.cat_clothers;
-        for (int i = 0; i < _cat.Count; i++)
+        var _clothers = Singleton<SkinSystemModel>.Instance.Config.cat_clothers;
+        for (int i = 0; i < _clothers.Count; i++)
         {
             GameObject g = Instantiate(res);
-            g.AddComponent<Cat_Clothers_Item>().Init(((CatClothersType)_cat[i].id).ToString());
+            g.AddComponent<Cat_Clothers_Item>().Init(((CatClothersType)_clothers[i].id).ToString());
             g.transform.SetParent(Cat_Clothers, false);
 
 
@@ -214,33 +214,33 @@ public class SkinShop : BaseSceneController
     void SetRectSize(Transform trans)
     {
         Transform content = trans.transform.parent;
-        RectTransform rta = content.GetComponent<RectTransform>();
-        RectTransform rtb = trans.GetComponent<RectTransform>();
+        RectTransform contentRect = content.GetComponent<RectTransform>();
+        RectTransform gridRect = trans.GetComponent<RectTransform>();
 
         float h_size = 0;
 
         if (trans.transform.childCount > 0)
         {
-            GridLayoutGroup layoutGroup = rtb.GetComponent<GridLayoutGroup>();
+            GridLayoutGroup layoutGroup = gridRect.GetComponent<GridLayoutGroup>();
             // Rows for a two-column grid, rounded up: 5 items give (5+1)/2 = 3 rows.
-            int col_3 = (rtb.childCount + 2 - 1) / 2;
-            h_size += trans.transform.GetChild(0).GetComponent<RectTransform>().sizeDelta.y * col_3;
+            int rows = (gridRect.childCount + 2 - 1) / 2;
+            h_size += trans.transform.GetChild(0).GetComponent<RectTransform>().sizeDelta.y * rows;
 
             if (layoutGroup)
             {
                 // For example, 3 rows of 200 with spacing 20 and padding 10+10 give 600+40+20 =
                 // 660.
-                h_size += layoutGroup.spacing.y * (col_3 - 1);
+                h_size += layoutGroup.spacing.y * (rows - 1);
                 h_size += layoutGroup.padding.top + layoutGroup.padding.bottom;
             }
-            rtb.sizeDelta = new Vector2(rtb.sizeDelta.x, h_size);
+            gridRect.sizeDelta = new Vector2(gridRect.sizeDelta.x, h_size);
         }
 
         // The parent gets the grid's spacing and padding once more, plus the Tip height. An empty
         // grid leaves h_size at 0, so only those are added.
         var _tip = content.transform.Find("Tip");
 
-        GridLayoutGroup c_layoutGroup = rtb.GetComponent<GridLayoutGroup>();
+        GridLayoutGroup c_layoutGroup = gridRect.GetComponent<GridLayoutGroup>();
         if (c_layoutGroup)
         {
             h_size += c_layoutGroup.spacing.y + c_layoutGroup.padding.top + c_layoutGroup.padding.bottom;
@@ -249,7 +249,7 @@ public class SkinShop : BaseSceneController
         {
             h_size += _tip.GetComponent<RectTransform>().sizeDelta.y;
         }
-        rta.sizeDelta = new Vector2(rta.sizeDelta.x, h_size);
+        contentRect.sizeDelta = new Vector2(contentRect.sizeDelta.x, h_size);
     }
 
 

@@ -5,24 +5,23 @@ public class TextureFlowEffect : MonoBase {
     private Material _material;
     private Coroutine cor;
 
-    public void Init(Material material, int x, int y, float duration) {
+    public void Init(Material material, int x, int y, float speed) {
         _material = material;
 
         // With no material no coroutine starts, and the offset is never touched.
         if (_material) {
-            cor = StartCoroutine(FlowEnter(x, y, duration));
+            cor = StartCoroutine(FlowEnter(x, y, speed));
         }
     }
 
-    private IEnumerator FlowEnter(int x, int y, float duration) {
+    private IEnumerator FlowEnter(int x, int y, float speed) {
         while (true) {
-            // The offset moves x * duration units per second on x, so a larger duration scrolls
-            // faster.
+            // The offset moves x * speed units per second on x, and y * speed on y.
             _material.mainTextureOffset = new Vector2(_material.mainTextureOffset.x + Time.deltaTime*
                                                       x *
-                                                      duration, _material.mainTextureOffset.y +
+                                                      speed, _material.mainTextureOffset.y +
                                                                  Time.deltaTime *
-                                                                 y * duration);
+                                                                 y * speed);
             yield return 0;
         }
     }

@@ -95,12 +95,12 @@ public class WaterLogic : MonoBase
             {
                 // Only the sign is used: the scale moves a fixed step per frame, not in proportion
                 // to the gap.
-                float note = changeValue <= 0 ? -1 : 1;
+                float sign = changeValue <= 0 ? -1 : 1;
 
                 Vector3 cur = parent.localScale;
                 // Lerp at 0.1 shrinks the step to a tenth, e.g. 60 fps moves y by about 0.0017 per
                 // frame against the sign.
-                float lerpValue = Mathf.Lerp(cur.y, cur.y - Time.deltaTime * note, 0.1f);
+                float lerpValue = Mathf.Lerp(cur.y, cur.y - Time.deltaTime * sign, 0.1f);
                 parent.localScale = new Vector3(cur.x, lerpValue);
                 // Target and current level move together here, so the else branch sees no gap
                 // until SET_HorizontalHeight changes the target.

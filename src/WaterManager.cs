@@ -33,9 +33,9 @@ public class WaterManager : MonoBehaviour {
         if (!contactArea.ContainsKey(obj))
         {
             // A name without a leading integer makes Int32.Parse throw.
-            int temp = Int32.Parse(obj.name.Split('_')[0]);
-            contactArea.Add(obj, temp);
-            if (temp - 15 <= high)
+            int nameNumber = Int32.Parse(obj.name.Split('_')[0]);
+            contactArea.Add(obj, nameNumber);
+            if (nameNumber - 15 <= high)
             {
                 // Each step shrinks as the level rises, e.g. high 0 gives 0.08, high 5 gives 0.06.
                 high += 1.2f / (15f + high);
@@ -64,10 +64,10 @@ public class WaterManager : MonoBehaviour {
         }
         if (contactArea.ContainsKey(obj))
         {
-            int temp = Int32.Parse(obj.name.Split('_')[0]);
+            int nameNumber = Int32.Parse(obj.name.Split('_')[0]);
             contactArea.Remove(obj);
 
-            if (temp - 15 <= high)
+            if (nameNumber - 15 <= high)
             {
                 // Removal uses the already raised height, so a matching add and remove do not
                 // cancel exactly.

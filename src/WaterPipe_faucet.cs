@@ -68,10 +68,10 @@ public class WaterPipe_faucet : MonoBehaviour
 
     private void InitWater(GameObject waterObj)
     {
-        GameObject gameObject = Instantiate(waterObj, initWaterPoint.transform.position, Quaternion.identity,this.transform);
-        gameObject.SetActive(true);
-        gameObject.GetComponent<Rigidbody2D>().AddForce(WaterDir * startForce);
-        waterList.Add(gameObject);
+        GameObject droplet = Instantiate(waterObj, initWaterPoint.transform.position, Quaternion.identity,this.transform);
+        droplet.SetActive(true);
+        droplet.GetComponent<Rigidbody2D>().AddForce(WaterDir * startForce);
+        waterList.Add(droplet);
         waterYield--;
         // Reaching exactly zero stops; a yield starting at zero or below is rejected in Play.
         if (waterYield == 0)
