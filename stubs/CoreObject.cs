@@ -196,10 +196,6 @@ namespace UnityEngine
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject, new()
-        {
-            return new T();
-        }
     }
 
     public class Component : Object
@@ -241,7 +237,6 @@ namespace UnityEngine
 
         public bool CompareTag(string tag) { return owner.CompareTag(tag); }
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return owner.GetComponent(type); }
         public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return owner.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
@@ -279,7 +274,6 @@ namespace UnityEngine
     {
         internal readonly MonoBehaviour owner;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        internal readonly IEnumerator routine;
         internal readonly int startFrame = Time.frameCount;
         internal float resumeAt;
         internal Coroutine waitingFor;
@@ -288,7 +282,6 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            this.routine = routine;
             stack.Push(routine);
         }
 
@@ -421,11 +414,6 @@ namespace UnityEngine
                 routine.done = true;
                 Engine.Coroutines.Remove(routine);
             }
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            StopCoroutine(Engine.Coroutines.FirstOrDefault(c => c.routine == routine));
         }
 
         public void StopAllCoroutines()

@@ -14,23 +14,9 @@ namespace UnityEngine.EventSystems
         }
     }
 
-    /// <summary>The object that would route pointer events; the last one enabled is current.</summary>
+    /// <summary>The object that would route pointer events.</summary>
     public class EventSystem : UIBehaviour
     {
-        public static EventSystem current { get; set; }
-
-        private void OnEnable()
-        {
-            current = this;
-        }
-
-        private void OnDisable()
-        {
-            if (current == this)
-            {
-                current = null;
-            }
-        }
     }
 
     public class PointerEventData

@@ -28,16 +28,6 @@ namespace UnityEngine.Events
             Calls.Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            Calls.Remove(call);
-        }
-
-        public void RemoveAllListeners()
-        {
-            Calls.Clear();
-        }
-
         /// <summary>Calls the listeners there are when it starts, in the order they were added.</summary>
         public void Invoke()
         {
@@ -61,16 +51,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call)
         {
             Calls.Add(call);
-        }
-
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            Calls.Remove(call);
-        }
-
-        public void RemoveAllListeners()
-        {
-            Calls.Clear();
         }
 
         public void Invoke(T0 arg0)

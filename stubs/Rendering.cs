@@ -170,11 +170,8 @@ namespace UnityEngine
     {
         private Color[] pixels;
 
-        public TextureFormat format { get; private set; }
-
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) : base(width, height)
         {
-            format = textureFormat;
             pixels = new Color[width * height];
         }
 

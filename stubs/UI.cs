@@ -244,11 +244,6 @@ namespace UnityEngine.UI
             get { return verts.Count; }
         }
 
-        public int currentIndexCount
-        {
-            get { return indices.Count; }
-        }
-
         public void AddVert(UIVertex v)
         {
             verts.Add(v);
