@@ -38,7 +38,6 @@ public class SkinShop : BaseSceneController
 
 
     List<float> sectionOffsets = new List<float>();
-    bool notClick;
 
     int index = 0;
     int cur_index = 0;
@@ -82,8 +81,6 @@ public class SkinShop : BaseSceneController
                 var j = i;
                 _buttons[i].onClick.AddListener(() =>
                 {
-                    // A click always scrolls, whatever tab scrolling highlighted before it.
-                    notClick = false;
                     ChangeStateBtn(_buttons[j]);
                     SetContentPos(j);
                     // Reported tab numbers are 1-based, so the first tab reports "1".
@@ -115,13 +112,6 @@ public class SkinShop : BaseSceneController
         // 显示高亮字体
         _buttons[id].GetComponentInChildren<Text>().fontSize = 70;
 
-        // A pending notClick makes this one call skip scrolling and only clear the flag; a tab
-        // click clears it first.
-        if (notClick)
-        {
-            notClick = false;
-            return;
-        }
         Vector2 pos = Content_Rect.transform.GetChild(id).GetComponent<RectTransform>().anchoredPosition;
         Content_Rect.DOAnchorPosY(-pos.y, 0.4f);
         cur_index = id;
@@ -150,9 +140,6 @@ public class SkinShop : BaseSceneController
             if (cur_index != index)
             {
                 cur_index = index;
-                // A tab changed by scrolling sets notClick; a tab click clears it before its
-                // SetContentPos.
-                notClick = true;
                 ChangeStateBtn(_buttons[cur_index]);
             }
         }
