@@ -67,12 +67,6 @@ public class RewardItemDialog : BaseDialog
         if (Input.GetKeyDown(KeyCode.Escape) && IsShowing)
         {
             SoundHelper.Button();
-            // The tutorial panel is a separate object and goes with the dialog.
-            if (isHasGuide && tutor)
-            {
-                Destroy(tutor.gameObject);
-                isHasGuide = false;
-            }
             Hide();
         }
     }
@@ -85,13 +79,6 @@ public class RewardItemDialog : BaseDialog
             Singleton<SkinSystemModel>.Instance.SetCurrenSkin(_context.type, _context.asset_name);
         }
 
-        // The tutorial panel is a separate object, so it has to be destroyed here or it would stay
-        // on screen after Hide.
-        if (isHasGuide && tutor)
-        {
-            Destroy(tutor.gameObject);
-            isHasGuide = false;
-        }
         Hide();
     }
 
@@ -99,6 +86,17 @@ public class RewardItemDialog : BaseDialog
     {
         SoundHelper.Button();
         Hide();
+    }
+
+    public override void Hide()
+    {
+        // The tutorial panel is a separate object, so it goes with the dialog however it hides.
+        if (isHasGuide && tutor)
+        {
+            Destroy(tutor.gameObject);
+            isHasGuide = false;
+        }
+        base.Hide();
     }
 
     public override void Show(DialogContext context)
